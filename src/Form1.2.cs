@@ -154,7 +154,9 @@ namespace WindowsDynamicRegistryTweaker
             catch (Exception exc)
             {
             }
-            Application.Exit();
+            // Application.Exit closes every form again with this reason; calling it once more
+            // from there never ends.
+            if (e.CloseReason != CloseReason.ApplicationExitCall) Application.Exit();
         }
 
         private void Run(object sender, EventArgs e)

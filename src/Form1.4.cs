@@ -3,6 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Security.Principal;
+using System.Threading;
 
 namespace WindowsDynamicRegistryTweaker
 {
@@ -16,6 +17,10 @@ namespace WindowsDynamicRegistryTweaker
 		 /// </summary>
 		 private void Cleaner()
         {
+            // Under Mono, drawing is not thread-safe: a run that touches the controls from its
+            // own thread while the form paints crashes the process. The thread therefore hands the
+            // run to the form's thread and waits for it.
+            if (InvokeRequired) { Invoke(new ThreadStart(Cleaner)); return; }
             // Running total over all checked entries. Each helper adds to it through ref, so it
             // holds the bytes found in analyze mode and the bytes actually deleted in clean mode.
             long cleanedBytes = 0;

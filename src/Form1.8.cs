@@ -860,8 +860,8 @@ namespace WindowsDynamicRegistryTweaker
         }
 
         /// <summary>
-        /// Runs Cleaner on a separate thread so the form stays responsive. The mode flag is set
-        /// before the thread starts so that Cleaner reads it.
+        /// Starts Cleaner on a separate thread, which hands the run to the form's thread (see
+        /// Cleaner). The mode flag is set before the thread starts so that Cleaner reads it.
         /// </summary>
         private void btnAnalyze_Click(object sender, EventArgs e)
         {
