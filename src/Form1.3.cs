@@ -534,7 +534,7 @@ namespace WindowsDynamicRegistryTweaker
                     
                     lCleaner.Items.Add("Visual Studio 2008 History").Group = lCleaner.Groups["apps"];
 
-                    lCleaner.Items.Add("Temporary User Files").Group = lCleaner.Groups["cr"];
+                    lCleaner.Items.Add("Temporary Internet Files").Group = lCleaner.Groups["cr"];
                     lCleaner.Items.Add("History").Group = lCleaner.Groups["cr"];
                     lCleaner.Items.Add("Cookies").Group = lCleaner.Groups["cr"];
                     lCleaner.Items.Add("Thumbnails").Group = lCleaner.Groups["cr"];
@@ -551,7 +551,7 @@ namespace WindowsDynamicRegistryTweaker
                     lCleaner.Items.Add("History").Group = lCleaner.Groups["chromium"];
                     lCleaner.Items.Add("Cookies").Group = lCleaner.Groups["chromium"];
                     lCleaner.Items.Add("Thumbnails").Group = lCleaner.Groups["chromium"];
-                    lCleaner.Items.Add("Temporary User Files").Group = lCleaner.Groups["chromium"];
+                    lCleaner.Items.Add("Temporary Internet Files").Group = lCleaner.Groups["chromium"];
                 }
                 else
                 {

@@ -125,11 +125,11 @@ namespace WindowsDynamicRegistryTweaker
                     }
                     #endregion
                     #region ChromiumStuff
-                    else if ((lCleaner.Items[i].Text == "Recent History" || lCleaner.Items[i].Text == "Verlauf") && lCleaner.Items[i].Group.Tag.ToString() == "cr")
+                    else if ((lCleaner.Items[i].Text == "History" || lCleaner.Items[i].Text == "Verlauf") && lCleaner.Items[i].Group.Tag.ToString() == "cr")
                     {
                         ClearHistoryChrome(i, ref cleanedBytes, analyze);
                     }
-                    else if ((lCleaner.Items[i].Text == "Recent History" || lCleaner.Items[i].Text == "Verlauf") && lCleaner.Items[i].Group.Tag.ToString() == "chromium")
+                    else if ((lCleaner.Items[i].Text == "History" || lCleaner.Items[i].Text == "Verlauf") && lCleaner.Items[i].Group.Tag.ToString() == "chromium")
                     {
                         ClearHistoryChromium(i, ref cleanedBytes, analyze);
                     }
