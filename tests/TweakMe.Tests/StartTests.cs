@@ -35,6 +35,7 @@ namespace TweakMe.Tests
                 Assert.Contains("OS: Windows 7", Ui.Log(form));
                 Assert.Contains("Loading GUI: English", Ui.Log(form));
                 Assert.Equal("Version 1.1.0.7", Ui.Find<Label>(form, "labelVersion").Text);
+                Assert.Equal("Copyright © Example Author, 2011", Ui.Find<Label>(form, "labelCopyright").Text);
             });
         }
 

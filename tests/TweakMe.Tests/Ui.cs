@@ -110,7 +110,8 @@ namespace TweakMe.Tests
                 Button button = buttons.FirstOrDefault(b => b.Text == answer);
                 if (button == null && answer != null && dialog.Controls.OfType<ComboBox>().Any())
                 {
-                    dialog.Controls.OfType<ComboBox>().First().Text = answer;
+                    // Mono's file dialog: the file name box is the upper of its two plain combo boxes.
+                    dialog.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => c.Top).First().Text = answer;
                     button = buttons.First(b => b.Text == "Save" || b.Text == "Open");
                 }
                 if (button == null) button = buttons.First(b => b.Text == "Cancel" || b.Text == "No" || b.Text == "OK");
