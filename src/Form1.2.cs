@@ -224,6 +224,9 @@ namespace WindowsDynamicRegistryTweaker
                     }
                 }
             }
+            // Application.Exit above has closed the form; a dialog shown after it would take the
+            // quit message away from the main loop, which would then never end.
+            if (IsDisposed) return;
             if (AutoUpdateCheck == 1)
             {
                 Updater.CheckForUpdate(german);

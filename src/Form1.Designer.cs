@@ -314,6 +314,7 @@ namespace WindowsDynamicRegistryTweaker
             // lCleaner
             // 
             this.lCleaner.CheckBoxes = true;
+            this.lCleaner.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.None;
             this.lCleaner.Location = new System.Drawing.Point(6, 6);
             this.lCleaner.Name = "lCleaner";
             this.lCleaner.Size = new System.Drawing.Size(326, 376);

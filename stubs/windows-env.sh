@@ -1,8 +1,8 @@
 # Stand-in for the Windows 7 host that TweakMe! expects; source it before the start or test command.
 # It lays out a stand-in drive (TWEAKME_DRIVE, default /tmp/tweakme-drive) whose folder names hold
-# the backslashes of Windows paths, as Mono sees them (see PROJECT.md of the project), points the
-# Windows environment variables and Mono's special folders at it, puts stubs/ (net, wmic) first on
-# PATH and registers .NET Framework 3.5 in Mono's registry as Windows 7 has it.
+# the backslashes of Windows paths, as Mono sees them, points the Windows environment variables and
+# Mono's special folders at it, puts stubs/ (net, wmic) first on PATH and registers .NET Framework
+# 3.5 in Mono's registry as Windows 7 has it.
 stubs_dir="$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd)"
 export TWEAKME_DRIVE="${TWEAKME_DRIVE:-/tmp/tweakme-drive}"
 tweakme_user="$(id -un)"

@@ -78,20 +78,21 @@ namespace TweakMe.Tests
         {
             Ui.Run(() =>
             {
-                Ui.Settings(0, 0, 1);
+                // Default settings: the update check and the restore point would come next.
+                Registry.CurrentUser.DeleteSubKeyTree("Software\\TweakMe", false);
                 try
                 {
                     // First the key is there but not installed, then it is missing.
                     Registry.SetValue(Ndp35, "Install", 0, RegistryValueKind.DWord);
-                    Form1 form = null;
-                    var captions = Ui.Answering(() => form = Ui.Start("-7"), "No");
+                    bool ended = false;
+                    var captions = Ui.Answering(() => ended = Ui.RunMain("-7"), "No");
                     Assert.Equal(new[] { ".NET Framework 3.5 missing" }, captions);
-                    Assert.False(form.Visible);
+                    Assert.True(ended);
 
                     Registry.LocalMachine.DeleteSubKeyTree("SOFTWARE\\Microsoft\\NET Framework Setup\\NDP\\v3.5");
-                    captions = Ui.Answering(() => form = Ui.Start("-7"), "No");
-                    Assert.Equal(new[] { ".NET Framework 3.5 missing" }, captions);
-                    Assert.False(form.Visible);
+                    captions = Ui.Answering(() => ended = Ui.RunMain("-deu"), "No");
+                    Assert.Equal(new[] { ".NET Framework 3.5 fehlt" }, captions);
+                    Assert.True(ended);
                 }
                 finally
                 {

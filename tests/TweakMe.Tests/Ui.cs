@@ -59,6 +59,24 @@ namespace TweakMe.Tests
             return form;
         }
 
+        /// <summary>
+        /// Runs Form1 in Application.Run as Program.Main does. Returns false where nothing had
+        /// ended the message loop after ten seconds; the loop is then ended here, through the
+        /// thread's own window, as the form may be gone.
+        /// </summary>
+        public static bool RunMain(params string[] switches)
+        {
+            bool ended = true;
+            ApplicationContext context = new ApplicationContext(new Form1(switches));
+            System.Windows.Forms.Timer watchdog = new System.Windows.Forms.Timer();
+            watchdog.Interval = 10000;
+            watchdog.Tick += (sender, e) => { ended = false; context.MainForm = null; Application.ExitThread(); };
+            watchdog.Start();
+            try { Application.Run(context); }
+            finally { watchdog.Dispose(); }
+            return ended;
+        }
+
         public static T Find<T>(Control parent, string name) where T : class
         {
             return parent.Controls.Find(name, true).Single() as T;
