@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Net;
+using System.Text.RegularExpressions;
 
 namespace WindowsDynamicRegistryTweaker
 {
@@ -11,18 +12,24 @@ namespace WindowsDynamicRegistryTweaker
             // Any network or parsing failure is ignored, so the check never interrupts the user.
             try
             {
-                WebClient client = new WebClient();
-                // A null proxy sends the request directly, bypassing the system proxy.
-                client.Proxy = null;
-                client.UseDefaultCredentials = false;
-                while (client.IsBusy)
+                string source;
+                using (WebClient client = new WebClient())
                 {
-                    Application.DoEvents();
+                    // A null proxy sends the request directly, bypassing the system proxy.
+                    client.Proxy = null;
+                    client.UseDefaultCredentials = false;
+                    while (client.IsBusy)
+                    {
+                        Application.DoEvents();
+                    }
+                    source = client.DownloadString("http://www.softwarehub.example/p/tweak-me-updater.html");
                 }
-                string source = client.DownloadString("http://www.softwarehub.example/p/tweak-me-updater.html");
                 int index = source.IndexOf("Current Version:");
+                // A page without the label tells nothing of a new version.
+                if (index < 0) return;
                 index = index + "Current Version: ".Length;
-                string newVersion = source.Substring(index, (1 + 2 + 1 + 2 + 1));
+                // The version is every dotted number after the label, whatever its length.
+                string newVersion = Regex.Match(source.Substring(index), @"^\d+(\.\d+)*").Value;
                 // This is a plain string comparison, so any difference prompts, including a
                 // published version older than the running one.
                 if (AssemblyVersion != newVersion)

@@ -1,5 +1,8 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using WindowsDynamicRegistryTweaker;
@@ -151,6 +154,56 @@ namespace TweakMe.Tests
                 Assert.Equal(new[] { "Restore Point?" }, captions);
                 Assert.Contains("Settings: UpdateCheck 1", Ui.Log(form));
                 Assert.True(Ui.Find<CheckBox>(form, "cbUseColours").Checked);
+            });
+        }
+
+        /// <summary>
+        /// Serves the update check's version page from memory: WebClient asks WebRequest for
+        /// the page's address, and this prefix answers it.
+        /// </summary>
+        class VersionPage : WebRequest, IWebRequestCreate
+        {
+            public static string Text;
+            static VersionPage() { WebRequest.RegisterPrefix("http://www.softwarehub.example/", new VersionPage()); }
+            public WebRequest Create(Uri uri) { return new VersionPage(); }
+            public override IWebProxy Proxy { get; set; }
+            public override WebResponse GetResponse()
+            {
+                if (Text == null) throw new WebException("no page");
+                return new Page(Encoding.UTF8.GetBytes(Text));
+            }
+
+            class Page : WebResponse
+            {
+                readonly byte[] data;
+                public Page(byte[] data) { this.data = data; }
+                public override long ContentLength { get { return data.Length; } }
+                public override Stream GetResponseStream() { return new MemoryStream(data); }
+            }
+        }
+
+        [Fact]
+        public void UpdateCheckAtStartOffersTheHomepageOnlyForAnotherVersion()
+        {
+            Ui.Run(() =>
+            {
+                Ui.Settings(1, 0, 1);
+                try
+                {
+                    VersionPage.Text = "<p>Current Version: 1.1.0.7</p>";
+                    Assert.Empty(Ui.Answering(() => Ui.Start("-7")));
+
+                    VersionPage.Text = "<p>Current Version: 1.1.0.12</p>";
+                    Assert.Equal(new[] { "New version available!" }, Ui.Answering(() => Ui.Start("-7"), "No"));
+
+                    // A page without the label tells of no new version.
+                    VersionPage.Text = "<html><body><h1>This page has moved</h1></body></html>";
+                    Assert.Empty(Ui.Answering(() => Ui.Start("-7")));
+                }
+                finally
+                {
+                    VersionPage.Text = null;
+                }
             });
         }
 
