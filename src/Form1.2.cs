@@ -502,6 +502,16 @@ namespace WindowsDynamicRegistryTweaker
                         if (langParDeu) german = true;
                         else if (langParEn) german = false;
                     }
+                    if (german)
+                    {
+                        // Only these category indices get German names. The rest keep their
+                        // original text in both languages. They are set before the tree is
+                        // built, so its category nodes show them from the first load on.
+                        this.categories[3] = "Geschwindigkeit";
+                        this.categories[4] = "Sicherheit";
+                        this.categories[5] = "Benutzerkontensteuerung";
+                        this.categories[8] = "Sicherheitscenter";
+                    }
 
                     int version = Environment.OSVersion.Version.Major;
                     int minVersion = Environment.OSVersion.Version.Minor;
@@ -553,13 +563,6 @@ namespace WindowsDynamicRegistryTweaker
                         this.toolStripStatusLabel2.Text = "Tweaks (alle OS): " + this.tweaks.Length;
                         this.cMenuLogStripSaveItem.Text = "Speichern";
                         this.cbUseColours.Text = "Benutze Farben um die Empfehlungen der Tweaks zu zeigen";
-
-                        // Only these category indices get German names. The rest keep their
-                        // original text in both languages.
-                        this.categories[3] = "Geschwindigkeit";
-                        this.categories[4] = "Sicherheit";
-                        this.categories[5] = "Benutzerkontensteuerung";
-                        this.categories[8] = "Sicherheitscenter";
 
                         this.tabControl.TabPages["tbTweaks"].Text = "Tweaks";
                         this.tabControl.TabPages["tbOptions"].Text = "Einstellungen";
@@ -737,8 +740,8 @@ namespace WindowsDynamicRegistryTweaker
                 {
                     // On XP two categories are dropped: User Account Control (under its English or
                     // German name) and Aero. That is why the array is exactly two shorter. Both
-                    // languages are checked because categories is translated in place only after
-                    // the first tree load, so a reload sees the German name.
+                    // languages are checked because categories is translated in place when the
+                    // German texts are chosen.
                     categores = new string[this.categories.Length - 2];
                     int k = 0;
                     for (int i = 0; i < this.categories.Length; i++)
@@ -787,6 +790,11 @@ namespace WindowsDynamicRegistryTweaker
                             {
                                 tweaksCount++;
                                 TreeNode tn2 = new TreeNode();
+                                // Same index rule as in the single-value branch, set before the
+                                // try so that a node whose values fail to read keeps it.
+                                // button1_Click relies on this name being a valid index into
+                                // tweaks.
+                                tn2.Name = j.ToString();
                                 try
                                 {
                                     bool toCheck = true;
@@ -813,7 +821,7 @@ namespace WindowsDynamicRegistryTweaker
                                                     valueBytes[m] = Convert.ToByte(curTweakString[6 + 5 * z].Substring(m, 1));
                                                 }
                                                 if (tweakstatusBytes.Length != valueBytes.Length) toCheck = false;
-                                                for (int a = 0; a < tweakstatusBytes.Length; a++)
+                                                else for (int a = 0; a < tweakstatusBytes.Length; a++)
                                                 {
                                                     if (tweakstatusBytes[a] != valueBytes[a])
                                                     {
@@ -822,8 +830,9 @@ namespace WindowsDynamicRegistryTweaker
                                                     }
                                                 }
                                             }
-                                            if (tweakStatus != null && tweakStatus.ToString() == curTweakString[6 + 5 * z]) toCheck = true;
-                                            else toCheck = false;
+                                            // Every value must hold its target data; one that
+                                            // does not leaves the tweak unchecked.
+                                            else if (tweakStatus == null || tweakStatus.ToString() != curTweakString[6 + 5 * z]) toCheck = false;
                                         }
                                     }
                                     else
@@ -861,9 +870,6 @@ namespace WindowsDynamicRegistryTweaker
                                         else if (curTweakString[12 + (parsed1 - 1) * 5] == "1") tn2.ForeColor = Color.DarkOrange;
                                         else if (curTweakString[12 + (parsed1 - 1) * 5] == "2") tn2.ForeColor = Color.Red;
                                     }
-                                    // Same index rule as in the single-value branch. button1_Click
-                                    // relies on this name being a valid index into tweaks.
-                                    tn2.Name = j.ToString();
 
                                 }
                                 catch (Exception ex)

@@ -75,12 +75,12 @@ namespace WindowsDynamicRegistryTweaker
                             {
                                 string s = split[8];
                                 int newlines = 0;
-                                int a = 0, b = 0;
+                                int a = 0, b = -1;
                                 // Counts the "(newline)" markers before they are replaced, for the
                                 // selection below. IndexOf returns -1 after the last marker, and
                                 // -1 is never greater than b, so the loop ends.
                                 a = s.IndexOf("(newline)", 0);
-                                if (a > 0)
+                                if (a >= 0)
                                     while (a > b)
                                     {
                                         ++newlines;
@@ -100,9 +100,9 @@ namespace WindowsDynamicRegistryTweaker
                             {
                                 string s = split[10];
                                 int newlines = 0;
-                                int a = 0, b = 0;
+                                int a = 0, b = -1;
                                 a = s.IndexOf("(newline)", 0);
-                                if (a > 0)
+                                if (a >= 0)
                                     while (a > b)
                                     {
                                         ++newlines;
@@ -121,9 +121,9 @@ namespace WindowsDynamicRegistryTweaker
                             {
                                 string s = split[9 + ((index - 1) * 5)];
                                 int newlines = 0;
-                                int a = 0, b = 0;
+                                int a = 0, b = -1;
                                 a = s.IndexOf("(newline)", 0);
-                                if (a > 0)
+                                if (a >= 0)
                                     while (a > b)
                                     {
                                         ++newlines;
@@ -139,9 +139,9 @@ namespace WindowsDynamicRegistryTweaker
                             {
                                 string s = split[11 + ((index - 1) * 5)];
                                 int newlines = 0;
-                                int a = 0, b = 0;
+                                int a = 0, b = -1;
                                 a = s.IndexOf("(newline)", 0);
-                                if (a > 0)
+                                if (a >= 0)
                                     while (a > b)
                                     {
                                         ++newlines;
@@ -263,7 +263,7 @@ namespace WindowsDynamicRegistryTweaker
                         }
                         else if (split[7 + (5 * i)] == "4")
                         {
-                            Registry.SetValue(split[3 + (5 * i)], split[4 + (5 * i)], data, RegistryValueKind.MultiString);
+                            Registry.SetValue(split[3 + (5 * i)], split[4 + (5 * i)], new string[] { data }, RegistryValueKind.MultiString);
                         }
                         else if (split[7 + (5 * i)] == "5")
                         {
@@ -305,7 +305,7 @@ namespace WindowsDynamicRegistryTweaker
                     }
                     else if (split[7] == "4")
                     {
-                        Registry.SetValue(split[2], split[3], data, RegistryValueKind.MultiString);
+                        Registry.SetValue(split[2], split[3], new string[] { data }, RegistryValueKind.MultiString);
                     }
                     else if (split[7] == "5")
                     {

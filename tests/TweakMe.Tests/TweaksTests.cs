@@ -11,6 +11,7 @@ namespace TweakMe.Tests
     {
         const string Advanced = "HKEY_CURRENT_USER\\Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\Advanced";
         const string Dwm = "HKEY_CURRENT_USER\\Software\\Microsoft\\Windows\\DWM";
+        const string BitBucket = "HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\BitBucket";
 
         static void Select(Form1 form, string name)
         {
@@ -51,15 +52,19 @@ namespace TweakMe.Tests
                 Registry.SetValue(Advanced, "EnableBalloonTips", 0, RegistryValueKind.DWord);
                 Registry.SetValue(Advanced, "HideFileExt", 1, RegistryValueKind.DWord);
                 Registry.SetValue(Advanced, "DisableThumbnailCache", 7, RegistryValueKind.DWord);
+                Registry.SetValue(BitBucket, "NukeOnDelete", 0, RegistryValueKind.DWord);
                 Form1 form = Ui.Start("-7");
 
                 Ui.Node(form, "0").Checked = false;
                 Ui.Node(form, "2").Checked = true;
+                // Disable Recycle Bin writes the value that Windows reads.
+                Ui.Node(form, "140").Checked = true;
                 var captions = Ui.Answering(() => Ui.Click(form, "btnSave"));
 
                 Assert.Empty(captions);
                 Assert.Equal(1, Registry.GetValue(Advanced, "EnableBalloonTips", null));
                 Assert.Equal(0, Registry.GetValue(Advanced, "HideFileExt", null));
+                Assert.Equal(1, Registry.GetValue(BitBucket, "NukeOnDelete", null));
                 // Tweak 1 stayed unchecked, so its value is not touched.
                 Assert.Equal(7, Registry.GetValue(Advanced, "DisableThumbnailCache", null));
                 Assert.Contains("Tweak: Disable - 0", Ui.Log(form));
@@ -102,9 +107,13 @@ namespace TweakMe.Tests
                 Ui.Settings(0, 0, 1);
                 string service = Path.Combine(Ui.Drive, "services", "uxsms");
                 File.Delete(service);
-                Registry.SetValue(Dwm, "Composition", 0, RegistryValueKind.DWord);
-                Registry.SetValue(Dwm, "CompositionPolicy", 0, RegistryValueKind.DWord);
+                // Only the last value holds its target; the first is a binary value longer than
+                // its target data.
+                Registry.SetValue(Dwm, "Composition", new byte[] { 1, 0 }, RegistryValueKind.Binary);
+                Registry.SetValue(Dwm, "CompositionPolicy", 2, RegistryValueKind.DWord);
                 Form1 form = Ui.Start("-7");
+                Assert.Equal("Enable Aero (also on Home Basic)", Ui.Node(form, "124").Text);
+                Assert.False(Ui.Node(form, "124").Checked);
 
                 Ui.Node(form, "124").Checked = true;
                 var captions = Ui.Answering(() => Ui.Click(form, "btnSave"), "Yes");
