@@ -169,10 +169,10 @@ namespace WindowsDynamicRegistryTweaker {
         {
             // The path is built from the root profile folder, not from the %windir% value
             // directly, so every user's profile is scanned. With ADData =
-            // C:\Users\bob\AppData\Roaming, rootPath is "C:\Users" and each folder gets
-            // "\AppData\Roaming\Microsoft\Windows\IECompatCache" appended.
+            // C:\Users\bob\AppData\Local, rootPath is "C:\Users" and each folder gets
+            // "\AppData\Local\Microsoft\Windows\IECompatCache" appended.
             long byteCount = 0;
-            var ADData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+            var ADData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
             var rootPath = ADData.Split("\\".ToCharArray())[0] + "\\" + ADData.Split("\\".ToCharArray())[1];
             var Folders = Directory.GetDirectories(@rootPath, "*", SearchOption.TopDirectoryOnly);
             var SplitADPath = ADData.Split("\\".ToCharArray());
@@ -705,6 +705,7 @@ namespace WindowsDynamicRegistryTweaker {
                 stopWU.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 stopWU.Start();
                 stopWU.WaitForExit();
+                stopWU.Dispose();
             }
             long byteCount = 0;
             var winroot = Environment.GetEnvironmentVariable("windir");
@@ -763,6 +764,7 @@ namespace WindowsDynamicRegistryTweaker {
                 startWU.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 startWU.Start();
                 startWU.WaitForExit();
+                startWU.Dispose();
             }
         }
 
@@ -777,9 +779,10 @@ namespace WindowsDynamicRegistryTweaker {
             try
             {
                 // OpenSubKey returns null when the 9.0 key is absent. The resulting
-                // NullReferenceException is swallowed by the empty catch, so on a machine without
-                // it neither the log nor the list row is updated.
-                string[] subKeys = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\VisualStudio\\9.0\\").GetSubKeyNames();
+                // NullReferenceException is logged by the catch below, and the list row is not
+                // updated.
+                string[] subKeys;
+                using (RegistryKey vsKey = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\VisualStudio\\9.0\\")) subKeys = vsKey.GetSubKeyNames();
                 // Only the MRU list subkey is removed, with its whole tree, and only in clean
                 // mode. Analyze mode just confirms the key is there and measures nothing.
                 if (subKeys.Contains<string>("FileMRUList")) if (!analyze) Registry.CurrentUser.DeleteSubKeyTree("Software\\Microsoft\\VisualStudio\\9.0\\FileMRUList");
@@ -794,8 +797,9 @@ namespace WindowsDynamicRegistryTweaker {
                     else lCleaner.Items[index].SubItems[1].Text = "[N/A]";
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Log("Error: " + ex.Message);
             }
         }
     }

@@ -111,11 +111,11 @@ namespace WindowsDynamicRegistryTweaker
                 }
                 catch (Exception ex) { Log("Error: " + ex.Message); }
             }
-            // With HOMEDRIVE "C:" and HOMEPATH "\Users\<user>", removing "\<user>" leaves
-            // "C:\Users". Replace removes every occurrence of that text. If HOMEPATH is unset,
-            // Replace is called on null and throws, so the method exits before the registry step
-            // and the list view update.
-            string HOMEDRIVE = Environment.GetEnvironmentVariable("HOMEDRIVE") + Environment.GetEnvironmentVariable("HOMEPATH").Replace("\\" + Environment.UserName,"");
+            // With HOMEDRIVE "C:" and HOMEPATH "\Users\<profile folder>", removing the last
+            // segment leaves "C:\Users", whatever the profile folder is named. If HOMEPATH is
+            // unset, Remove is called on null and throws, so the method exits before the registry
+            // step and the list view update.
+            string HOMEDRIVE = Environment.GetEnvironmentVariable("HOMEDRIVE") + Environment.GetEnvironmentVariable("HOMEPATH").Remove(Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
             string[] homePaths = Directory.GetDirectories(HOMEDRIVE);
             string wePath = Environment.GetFolderPath(Environment.SpecialFolder.History);
             string[] wePathX = wePath.Split("\\".ToCharArray());
@@ -188,6 +188,7 @@ namespace WindowsDynamicRegistryTweaker
                             continue;
                         }
                         string[] findUa = explorerKey.GetSubKeyNames();
+                        explorerKey.Close();
                         // Checking first means a hive without UserAssist doesn't throw and end the
                         // loop.
                         if (findUa.Contains("UserAssist"))
@@ -775,7 +776,7 @@ namespace WindowsDynamicRegistryTweaker
             string hsPath = userPath[userPath.Length - 2];
             // This is the same derivation as in ClearRecentHistory. An unset HOMEPATH throws here,
             // before the log and list view are updated.
-            string HOMEDRIVE = Environment.GetEnvironmentVariable("HOMEDRIVE") + Environment.GetEnvironmentVariable("HOMEPATH").Replace("\\" + Environment.UserName, "");
+            string HOMEDRIVE = Environment.GetEnvironmentVariable("HOMEDRIVE") + Environment.GetEnvironmentVariable("HOMEPATH").Remove(Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
             string[] homePaths = Directory.GetDirectories(HOMEDRIVE);
             foreach (string hPath in homePaths)
             {

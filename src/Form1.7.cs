@@ -152,7 +152,7 @@ namespace WindowsDynamicRegistryTweaker {
 
             // XP: C:\Documents and Settings\***\Cookies.
             string path2 = Environment.GetEnvironmentVariable("HOMEDRIVE") +
-                           Environment.GetEnvironmentVariable("HOMEPATH").Replace("\\" + Environment.UserName, "");
+                           Environment.GetEnvironmentVariable("HOMEPATH").Remove(Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
             // This second pass can visit the same profile folders as the first, but any files
             // deleted earlier no longer appear in the listing.
             string[] directories2 = Directory.GetDirectories(path2);
@@ -694,7 +694,7 @@ namespace WindowsDynamicRegistryTweaker {
             // folder. This gives "C:\Users" in the example form.
             string strUsers = System.Environment.GetEnvironmentVariable("HOMEDRIVE") +
                               System.Environment.GetEnvironmentVariable("HOMEPATH")
-                                                .Replace("\\" + System.Environment.UserName, "");
+                                                .Remove(System.Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
             string[] directories = System.IO.Directory.GetDirectories(strUsers);
             // Only the last two segments of the local data path are reused, so each profile's
             // cache path is built the same way as the current user's.
@@ -762,7 +762,7 @@ namespace WindowsDynamicRegistryTweaker {
             long totalFilesize = 0;
             string strUsers = System.Environment.GetEnvironmentVariable("HOMEDRIVE") +
                                System.Environment.GetEnvironmentVariable("HOMEPATH")
-                                                .Replace("\\" + System.Environment.UserName, "");
+                                                .Remove(System.Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
             string[] directories = System.IO.Directory.GetDirectories(strUsers);
             string w = System.Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
             string[] dirPath = w.Split("\\".ToCharArray());
@@ -813,8 +813,8 @@ namespace WindowsDynamicRegistryTweaker {
 
             // Vista + 7
             string users = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            // A second enumeration from the local data path. Where both roots are the same folder,
-            // the profiles are visited twice.
+            // A second enumeration from the local data path, for profiles that the first root
+            // does not hold.
             string modifiedUsersPath = users.Split("\\".ToCharArray())[0] + "\\" +
                                        users.Split("\\".ToCharArray())[1];
 
@@ -826,14 +826,14 @@ namespace WindowsDynamicRegistryTweaker {
                 string path = userDir + "\\" + dirPath[dirPath.Length - 2] + "\\" + dirPath[dirPath.Length - 1] +
                               "\\Google\\Chrome\\User Data\\Default";
 
-                if (Directory.Exists(path)) {
+                // A profile already visited from the first root is skipped, so no file is counted
+                // twice.
+                if (Directory.Exists(path) && !Array.Exists(directories, dir => dir.Equals(userDir, StringComparison.OrdinalIgnoreCase))) {
                     try {
                         string[] files = Directory.GetFiles(path, "*", SearchOption.AllDirectories);
 
                         for (int i = 0; i < files.Length; i++) {
-                            // This pass matches only "History". In analyze mode, files already
-                            // counted above are counted again, since nothing was deleted in
-                            // between.
+                            // This pass matches only "History".
                             if (files[i].Contains("History")) {
                                 var info = new FileInfo(files[i]);
                                 totalFilesize += info.Length;
@@ -885,7 +885,7 @@ namespace WindowsDynamicRegistryTweaker {
             long totalFilesize = 0;
             string strUsers = System.Environment.GetEnvironmentVariable("HOMEDRIVE") +
                                System.Environment.GetEnvironmentVariable("HOMEPATH")
-                                                .Replace("\\" + System.Environment.UserName, "");
+                                                .Remove(System.Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
             // Same profile enumeration as for history, so both methods see the same set of
             // folders.
             string[] directories = System.IO.Directory.GetDirectories(strUsers);
@@ -945,13 +945,13 @@ namespace WindowsDynamicRegistryTweaker {
                 string path = userDir + "\\" + dirPath[dirPath.Length - 2] + "\\" + dirPath[dirPath.Length - 1] +
                               "\\Google\\Chrome\\User Data\\Default";
 
-                if (Directory.Exists(path)) {
+                // A profile already visited from the first root is skipped, so no file is counted
+                // twice.
+                if (Directory.Exists(path) && !Array.Exists(directories, dir => dir.Equals(userDir, StringComparison.OrdinalIgnoreCase))) {
                     try {
                         string[] files = Directory.GetFiles(path, "*", SearchOption.AllDirectories);
 
                         for (int i = 0; i < files.Length; i++) {
-                            // In analyze mode, matches from both passes add up. If the two roots
-                            // coincide, the reported size doubles.
                             if (files[i].Contains("Cookies")) {
                                 var info = new FileInfo(files[i]);
                                 totalFilesize += info.Length;

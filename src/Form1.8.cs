@@ -20,9 +20,10 @@ namespace WindowsDynamicRegistryTweaker
 
             // HOMEDRIVE supplies only the drive letter; the folder part comes from HOMEPATH below.
             string HomeDrive = Environment.GetEnvironmentVariable("HOMEDRIVE");   // e.g. c:
-            // Stripping "\<user name>" from HOMEPATH leaves the parent folder that holds all
-            // profiles. For example, "C:" plus "\Users\bob" minus "\bob" gives "C:\Users".
-            string HomeFolder = HomeDrive + Environment.GetEnvironmentVariable("HOMEPATH").Replace(@"\" + Environment.UserName, "");
+            // Stripping the last segment, the profile folder, from HOMEPATH leaves the parent
+            // folder that holds all profiles. For example, "C:" plus "\Users\bob" minus "\bob"
+            // gives "C:\Users".
+            string HomeFolder = HomeDrive + Environment.GetEnvironmentVariable("HOMEPATH").Remove(Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
             // Each subfolder of the profiles root is treated as a user profile to visit, not only
             // the current user's.
             string[] drives = System.IO.Directory.GetDirectories(HomeFolder);
@@ -95,7 +96,9 @@ namespace WindowsDynamicRegistryTweaker
             {
                 string strLocal = drivex64 + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Google\Chrome\User Data\Default";
 
-                if (Directory.Exists(strLocal))
+                // A profile already visited from the first root is skipped, so no file is counted
+                // twice.
+                if (Directory.Exists(strLocal) && !Array.Exists(drives, drive => drive.Equals(drivex64, StringComparison.OrdinalIgnoreCase)))
                 {
                     try
                     {
@@ -155,7 +158,7 @@ namespace WindowsDynamicRegistryTweaker
             long bytes = 0;
 
             string HomeDrive = Environment.GetEnvironmentVariable("HOMEDRIVE");   // e.g. c:
-            string HomeFolder = HomeDrive + Environment.GetEnvironmentVariable("HOMEPATH").Replace(@"\" + Environment.UserName, "");
+            string HomeFolder = HomeDrive + Environment.GetEnvironmentVariable("HOMEPATH").Remove(Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
             string[] drives = System.IO.Directory.GetDirectories(HomeFolder);
             string LocalApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
             string[] SplittedPath = LocalApplicationData.Split(@"\".ToCharArray());
@@ -219,7 +222,7 @@ namespace WindowsDynamicRegistryTweaker
             long bytes = 0;
 
             string HomeDrive = Environment.GetEnvironmentVariable("HOMEDRIVE");   // e.g. c:
-            string HomeFolder = HomeDrive + Environment.GetEnvironmentVariable("HOMEPATH").Replace(@"\" + Environment.UserName, "");
+            string HomeFolder = HomeDrive + Environment.GetEnvironmentVariable("HOMEPATH").Remove(Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
             string[] drives = System.IO.Directory.GetDirectories(HomeFolder);
             string LocalApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
             string[] SplittedPath = LocalApplicationData.Split(@"\".ToCharArray());
@@ -228,7 +231,7 @@ namespace WindowsDynamicRegistryTweaker
 
             // Each entry is appended directly to the profile's local data path and already starts
             // with a backslash.
-            string[] foldernames = new string[] { @"\Opera\Opera\cache", @"\Opera\Opera\icons", @"\Opera\Opera\opcache", @"\Opera\Opera\temporary_downloads", @"\Opera\Opera\thumbnails", @"\Local\Opera\Opera\vps" };
+            string[] foldernames = new string[] { @"\Opera\Opera\cache", @"\Opera\Opera\icons", @"\Opera\Opera\opcache", @"\Opera\Opera\temporary_downloads", @"\Opera\Opera\thumbnails", @"\Opera\Opera\vps" };
 
             for (int k = 0; k < drives.Length; k++)
             {
@@ -343,7 +346,7 @@ namespace WindowsDynamicRegistryTweaker
                 {
                     // OpenSubKey returns null when the key is absent, so the DeleteValue call
                     // throws and the error is logged.
-                    Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Applets\Regedit", true).DeleteValue("LastKey");
+                    using (RegistryKey regedit = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Applets\Regedit", true)) regedit.DeleteValue("LastKey");
                 }
                 catch (Exception ex) { Log(ex.Message); }
             }
@@ -446,7 +449,7 @@ namespace WindowsDynamicRegistryTweaker
             long bytes = 0;
 
             string HomeDrive = Environment.GetEnvironmentVariable("HOMEDRIVE");   // e.g. c:
-            string HomeFolder = HomeDrive + Environment.GetEnvironmentVariable("HOMEPATH").Replace(@"\" + Environment.UserName, "");
+            string HomeFolder = HomeDrive + Environment.GetEnvironmentVariable("HOMEPATH").Remove(Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
             string[] drives = System.IO.Directory.GetDirectories(HomeFolder);
             string LocalApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
             string[] SplittedPath = LocalApplicationData.Split(@"\".ToCharArray());
@@ -506,7 +509,7 @@ namespace WindowsDynamicRegistryTweaker
             long bytes = 0;
 
             string HomeDrive = Environment.GetEnvironmentVariable("HOMEDRIVE");   // e.g. c:
-            string HomeFolder = HomeDrive + Environment.GetEnvironmentVariable("HOMEPATH").Replace(@"\" + Environment.UserName, "");
+            string HomeFolder = HomeDrive + Environment.GetEnvironmentVariable("HOMEPATH").Remove(Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
             string[] drives = System.IO.Directory.GetDirectories(HomeFolder);
             string LocalApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
             string[] SplittedPath = LocalApplicationData.Split(@"\".ToCharArray());
@@ -552,8 +555,6 @@ namespace WindowsDynamicRegistryTweaker
             }
 
             // Second pass over the profile folders found from the local application data path.
-            // When both roots are the same folder, these files are already gone during a clean,
-            // but an analyze run counts them again.
             string strLocalX64 = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
             string strLocal2X64 = strLocalX64.Split(@"\".ToCharArray())[0] + @"\" + strLocalX64.Split(@"\".ToCharArray())[1];
             string[] drivesX64 = System.IO.Directory.GetDirectories(strLocal2X64, "*", SearchOption.TopDirectoryOnly);
@@ -562,7 +563,9 @@ namespace WindowsDynamicRegistryTweaker
             {
                 string strLocal = drivex64 + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Chromium\User Data\Default";
 
-                if (Directory.Exists(strLocal))
+                // A profile already visited from the first root is skipped, so no file is counted
+                // twice.
+                if (Directory.Exists(strLocal) && !Array.Exists(drives, drive => drive.Equals(drivex64, StringComparison.OrdinalIgnoreCase)))
                 {
                     try
                     {
@@ -619,7 +622,7 @@ namespace WindowsDynamicRegistryTweaker
             long bytes = 0;
 
             string HomeDrive = Environment.GetEnvironmentVariable("HOMEDRIVE");   // e.g. c:
-            string HomeFolder = HomeDrive + Environment.GetEnvironmentVariable("HOMEPATH").Replace(@"\" + Environment.UserName, "");
+            string HomeFolder = HomeDrive + Environment.GetEnvironmentVariable("HOMEPATH").Remove(Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
             string[] drives = System.IO.Directory.GetDirectories(HomeFolder);
             string LocalApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
             string[] SplittedPath = LocalApplicationData.Split(@"\".ToCharArray());
@@ -671,7 +674,9 @@ namespace WindowsDynamicRegistryTweaker
             {
                 string strLocal = drivex64 + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Chromium\User Data\Default";
 
-                if (Directory.Exists(strLocal))
+                // A profile already visited from the first root is skipped, so no file is counted
+                // twice.
+                if (Directory.Exists(strLocal) && !Array.Exists(drives, drive => drive.Equals(drivex64, StringComparison.OrdinalIgnoreCase)))
                 {
                     try
                     {
@@ -726,7 +731,7 @@ namespace WindowsDynamicRegistryTweaker
             long bytes = 0;
 
             string HomeDrive = Environment.GetEnvironmentVariable("HOMEDRIVE");   // e.g. c:
-            string HomeFolder = HomeDrive + Environment.GetEnvironmentVariable("HOMEPATH").Replace(@"\" + Environment.UserName, "");
+            string HomeFolder = HomeDrive + Environment.GetEnvironmentVariable("HOMEPATH").Remove(Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
             string[] drives = System.IO.Directory.GetDirectories(HomeFolder);
             string LocalApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
             string[] SplittedPath = LocalApplicationData.Split(@"\".ToCharArray());
@@ -776,7 +781,9 @@ namespace WindowsDynamicRegistryTweaker
             {
                 string strLocal = drivex64 + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Chromium\User Data\Default";
 
-                if (Directory.Exists(strLocal))
+                // A profile already visited from the first root is skipped, so no file is counted
+                // twice.
+                if (Directory.Exists(strLocal) && !Array.Exists(drives, drive => drive.Equals(drivex64, StringComparison.OrdinalIgnoreCase)))
                 {
                     try
                     {

@@ -104,26 +104,56 @@ namespace TweakMe.Tests
         }
 
         [Fact]
-        public void EnglishChromeAndChromiumRowsReachTheirBrowsersCleaners()
+        public void EnglishChromeAndChromiumRowsReachTheirBrowsersCleanersAndCountEachFileOnce()
         {
             Ui.Run(() =>
             {
                 Place(ChromeHistory, 100);
+                File.WriteAllBytes(Path.Combine(Path.GetDirectoryName(ChromeHistory), "Cookies"), new byte[400]);
+                File.WriteAllBytes(Path.Combine(Path.GetDirectoryName(ChromeHistory), "Thumbnails"), new byte[500]);
                 Place(ChromiumCache, 200);
                 Place(ChromiumHistory, 300);
-                Form1 form = StartWithFiles("-7", "cr", "History", "chromium", "History",
-                    "chromium", "Temporary Internet Files");
+                File.WriteAllBytes(Path.Combine(Path.GetDirectoryName(ChromiumHistory), "Cookies"), new byte[600]);
+                File.WriteAllBytes(Path.Combine(Path.GetDirectoryName(ChromiumHistory), "Thumbnails"), new byte[700]);
+                Form1 form = StartWithFiles("-7", "cr", "History", "cr", "Cookies", "cr", "Thumbnails",
+                    "chromium", "History", "chromium", "Cookies", "chromium", "Thumbnails", "chromium", "Temporary Internet Files");
 
                 Run(form, "btnAnalyze", "lCleanSpace");
 
-                // The history cleaners visit the profiles from two roots, which are one folder
-                // here, so they count their files twice; the sizes are left out.
-                Assert.Equal(2, Row(form, "cr", "History").SubItems.Count);
-                Assert.Contains("Analyzed Chrome History", Ui.Log(form));
-                Assert.Equal(2, Row(form, "chromium", "History").SubItems.Count);
-                Assert.Contains("Analyzed Chromium History", Ui.Log(form));
+                // Both roots that these cleaners visit are one folder here. History takes the
+                // thumbnails too.
+                Assert.Equal("[600 B]", Row(form, "cr", "History").SubItems[1].Text);
+                Assert.Equal("[400 B]", Row(form, "cr", "Cookies").SubItems[1].Text);
+                Assert.Equal("[500 B]", Row(form, "cr", "Thumbnails").SubItems[1].Text);
+                Assert.Equal("[1000 B]", Row(form, "chromium", "History").SubItems[1].Text);
+                Assert.Equal("[600 B]", Row(form, "chromium", "Cookies").SubItems[1].Text);
+                Assert.Equal("[700 B]", Row(form, "chromium", "Thumbnails").SubItems[1].Text);
                 Assert.Equal("[200 B]", Row(form, "chromium", "Temporary Internet Files").SubItems[1].Text);
                 Assert.DoesNotContain(Ui.Find<ListView>(form, "lCleaner").Items.Cast<ListViewItem>(), i => i.Text == "Temporary User Files" && (string)i.Group.Tag != "win");
+            });
+        }
+
+        [Fact]
+        public void AnalyzeFindsTheProfilesWhereTheProfileFolderIsNotNamedAfterTheUser()
+        {
+            Ui.Run(() =>
+            {
+                string homePath = Environment.GetEnvironmentVariable("HOMEPATH");
+                // HOMEDRIVE and HOMEPATH name the user's own profile folder, here a renamed one.
+                Environment.SetEnvironmentVariable("HOMEPATH", "\\Users\\Owner");
+                Directory.CreateDirectory(Path.Combine(Ui.Drive, "C:\\Users\\Owner"));
+                try
+                {
+                    Form1 form = StartWithFiles("-7", "cr", "Temporary Internet Files");
+
+                    Run(form, "btnAnalyze", "lCleanSpace");
+
+                    Assert.Equal("[3 KB]", Row(form, "cr", "Temporary Internet Files").SubItems[1].Text);
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("HOMEPATH", homePath);
+                }
             });
         }
 
