@@ -19,7 +19,7 @@ namespace WindowsDynamicRegistryTweaker
 
         /// <summary>
         /// One entry per index of tweaks: 1 where the tree showed the tweak as applied when it was
-        /// loaded, otherwise 0. button1_Click writes only the tweaks whose check differs.
+        /// loaded, otherwise 0. btnSave_Click writes only the tweaks whose check differs.
         /// </summary>
         int[] tweaksStatusOnLoad;
 
@@ -125,7 +125,7 @@ namespace WindowsDynamicRegistryTweaker
         }
 
         /// <summary>
-        /// LoadTreeView overwrites tweaksStatusOnLoad with the profile, but button1_Click has to
+        /// LoadTreeView overwrites tweaksStatusOnLoad with the profile, but btnSave_Click has to
         /// compare the checks with the registry, so the states read from it are kept.
         /// </summary>
         private void LoadProfile(string[] lines)

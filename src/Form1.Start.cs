@@ -15,7 +15,7 @@ namespace WindowsDynamicRegistryTweaker
 {
     public partial class Form1 : Form
     {
-        private void button1_Click(object sender, EventArgs e)
+        private void btnSave_Click(object sender, EventArgs e)
         {
             try
             {
@@ -133,7 +133,7 @@ namespace WindowsDynamicRegistryTweaker
             }
         }
 
-        private void button3_Click(object sender, EventArgs e)
+        private void btnExit_Click(object sender, EventArgs e)
         {
             Application.Exit();
         }
@@ -792,7 +792,7 @@ namespace WindowsDynamicRegistryTweaker
                                 TreeNode tn2 = new TreeNode();
                                 // Same index rule as in the single-value branch, set before the
                                 // try so that a node whose values fail to read keeps it.
-                                // button1_Click relies on this name being a valid index into
+                                // btnSave_Click relies on this name being a valid index into
                                 // tweaks.
                                 tn2.Name = j.ToString();
                                 try
@@ -900,7 +900,7 @@ namespace WindowsDynamicRegistryTweaker
                                     else if (curTweakString[11] == "1") tn2.ForeColor = Color.DarkOrange;
                                     else if (curTweakString[11] == "2") tn2.ForeColor = Color.Red;
                                 }
-                                // The node name is the tweak's index into tweaks. button1_Click
+                                // The node name is the tweak's index into tweaks. btnSave_Click
                                 // parses it back to look up tweaksStatusOnLoad and to choose the
                                 // tweak it writes.
                                 tn2.Name = j.ToString();
