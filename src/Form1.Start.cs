@@ -522,24 +522,24 @@ namespace WindowsDynamicRegistryTweaker
                     if ((version == 5 && minVersion == 1) || overrideOSID == 1)
                     {
                         this.OSid = 1;
-                        bool x = false;
-                        LoadTreeView(1, false, null, ref x);
+                        bool errorLoadingProfile = false;
+                        LoadTreeView(1, false, null, ref errorLoadingProfile);
                         if (!reload) this.Text += " - [Windows XP]";
                         Log("OS: Windows XP");
                     }
                     else if ((version == 6 && minVersion == 0) || overrideOSID == 2)
                     {
                         this.OSid = 2;
-                        bool x2 = false;
-                        LoadTreeView(2, false, null, ref x2);
+                        bool errorLoadingProfile = false;
+                        LoadTreeView(2, false, null, ref errorLoadingProfile);
                         if (!reload) this.Text += " - [Windows Vista]";
                         Log("OS: Windows Vista");
                     }
                     else if ((version == 6 && minVersion == 1) || overrideOSID == 3)
                     {
                         this.OSid = 3;
-                        bool x3 = false;
-                        LoadTreeView(3, false, null, ref x3);
+                        bool errorLoadingProfile = false;
+                        LoadTreeView(3, false, null, ref errorLoadingProfile);
                         if (!reload) this.Text += " - [Windows 7]";
                         Log("OS: Windows 7");
                     }
@@ -613,8 +613,8 @@ namespace WindowsDynamicRegistryTweaker
                     }
 
                     // The check runs once, at first load only.
-                    WindowsPrincipal pricipal = new WindowsPrincipal(WindowsIdentity.GetCurrent());
-                    if (!pricipal.IsInRole(WindowsBuiltInRole.Administrator))
+                    WindowsPrincipal principal = new WindowsPrincipal(WindowsIdentity.GetCurrent());
+                    if (!principal.IsInRole(WindowsBuiltInRole.Administrator))
                     {
                         Log("Admin Rights: false");
                         if (!german)
@@ -668,24 +668,24 @@ namespace WindowsDynamicRegistryTweaker
                     if ((version == 5 && minVersion == 1) || overrideOSID == 1)
                     {
                         this.OSid = 1;
-                        bool x = false;
-                        LoadTreeView(1, false, null, ref x);
+                        bool errorLoadingProfile = false;
+                        LoadTreeView(1, false, null, ref errorLoadingProfile);
                         if (!reload) this.Text += " - [Windows XP]";
                         Log("OS: Windows XP");
                     }
                     else if ((version == 6 && minVersion == 0) || overrideOSID == 2)
                     {
                         this.OSid = 2;
-                        bool x2 = false;
-                        LoadTreeView(2, false, null, ref x2);
+                        bool errorLoadingProfile = false;
+                        LoadTreeView(2, false, null, ref errorLoadingProfile);
                         if (!reload) this.Text += " - [Windows Vista]";
                         Log("OS: Windows Vista");
                     }
                     else if ((version == 6 && minVersion == 1) || overrideOSID == 3)
                     {
                         this.OSid = 3;
-                        bool x3 = false;
-                        LoadTreeView(3, false, null, ref x3);
+                        bool errorLoadingProfile = false;
+                        LoadTreeView(3, false, null, ref errorLoadingProfile);
                         if (!reload) this.Text += " - [Windows 7]";
                         Log("OS: Windows 7");
                     }
@@ -723,9 +723,9 @@ namespace WindowsDynamicRegistryTweaker
                             // tweak 12 as applied. A line that fails to parse, or whose index is
                             // out of range, sets errorLoadingProfile and is skipped. The other
                             // lines still load, and tweaks not listed stay at 0.
-                            int parsed1 = int.Parse(profileData[profNr].Split(":".ToCharArray())[0]);
-                            int parsed2 = int.Parse(profileData[profNr].Split(":".ToCharArray())[1]);
-                            this.tweaksStatusOnLoad[parsed1] = parsed2;
+                            int tweakIndex = int.Parse(profileData[profNr].Split(":".ToCharArray())[0]);
+                            int tweakState = int.Parse(profileData[profNr].Split(":".ToCharArray())[1]);
+                            this.tweaksStatusOnLoad[tweakIndex] = tweakState;
                         }
                         catch (Exception exc)
                         {
@@ -735,14 +735,14 @@ namespace WindowsDynamicRegistryTweaker
                 }
                 int tweaksCount = 0;
                 treeView1.Nodes.Clear();
-                string[] categores;
+                string[] shownCategories;
                 if (OS == 1)
                 {
                     // On XP two categories are dropped: User Account Control (under its English or
                     // German name) and Aero. That is why the array is exactly two shorter. Both
                     // languages are checked because categories is translated in place when the
                     // German texts are chosen.
-                    categores = new string[this.categories.Length - 2];
+                    shownCategories = new string[this.categories.Length - 2];
                     int k = 0;
                     for (int i = 0; i < this.categories.Length; i++)
                     {
@@ -751,7 +751,7 @@ namespace WindowsDynamicRegistryTweaker
                             // The original index is kept after ';' so that tweak category fields,
                             // which hold that index, still match after filtering. For example,
                             // "Sicherheit;4".
-                            categores[k] = this.categories[i] + ";" + i;
+                            shownCategories[k] = this.categories[i] + ";" + i;
                             k++;
                         }
 
@@ -759,15 +759,15 @@ namespace WindowsDynamicRegistryTweaker
                 }
                 else
                 {
-                    categores = new string[this.categories.Length];
+                    shownCategories = new string[this.categories.Length];
                     for (int i = 0; i < this.categories.Length; i++)
                     {
-                        categores[i] = this.categories[i] + ";" + i;
+                        shownCategories[i] = this.categories[i] + ";" + i;
                     }
                 }
-                for (int i = 0; i < categores.Length; i++)
+                for (int i = 0; i < shownCategories.Length; i++)
                 {
-                    TreeNode tn = new TreeNode(categores[i].Split(";".ToCharArray())[0]);
+                    TreeNode tn = new TreeNode(shownCategories[i].Split(";".ToCharArray())[0]);
                     for (int j = 0; j < this.tweaks.Length; j++)
                     {
                         // Each tweak record is split on ';' and comes in two layouts. Records with
@@ -777,16 +777,16 @@ namespace WindowsDynamicRegistryTweaker
                         // data at +3. Shorter records hold one value: 0 OS ids, 1 category, 2 key,
                         // 3 value name, 5 target data, 6 English text, 9 German text, 11
                         // recommendation.
-                        string[] curTweakString = (this.tweaks[j].Split(";".ToCharArray()));
+                        string[] curTweakString = this.tweaks[j].Split(";".ToCharArray());
                         if (curTweakString.Length > 12)
                         {
                             // The OS test is a substring match, so an OS field of "23" lists the
                             // tweak for both Vista (2) and Windows 7 (3). The category field is
                             // compared with the original category index kept after ';' in
-                            // categores.
+                            // shownCategories.
                             if (curTweakString[1].Contains(OS.ToString())
                             &&
-                            curTweakString[2] == categores[i].Split(";".ToCharArray())[1].ToString())
+                            curTweakString[2] == shownCategories[i].Split(";".ToCharArray())[1])
                             {
                                 tweaksCount++;
                                 TreeNode tn2 = new TreeNode();
@@ -798,10 +798,10 @@ namespace WindowsDynamicRegistryTweaker
                                 try
                                 {
                                     bool toCheck = true;
-                                    int parsed1 = int.Parse(curTweakString[0]);
+                                    int valueCount = int.Parse(curTweakString[0]);
                                     if (!loadProfile)
                                     {
-                                        for (int z = 0; z < parsed1; z++)
+                                        for (int z = 0; z < valueCount; z++)
                                         {
                                             // Registry.GetValue returns null when the key does not
                                             // exist and the default 99 when only the value name is
@@ -858,17 +858,17 @@ namespace WindowsDynamicRegistryTweaker
                                         // group, so their index moves by 5 for each extra value.
                                         // With 2 values the English text is field 13, the German
                                         // text 15 and the recommendation 17.
-                                        tn2.Text = curTweakString[8 + (parsed1 - 1) * 5];
+                                        tn2.Text = curTweakString[8 + (valueCount - 1) * 5];
                                     }
                                     else
                                     {
-                                        tn2.Text = curTweakString[10 + (parsed1 - 1) * 5];
+                                        tn2.Text = curTweakString[10 + (valueCount - 1) * 5];
                                     }
                                     if (this.showRecommendationsInColour)
                                     {
-                                        if (curTweakString[12 + (parsed1 - 1) * 5] == "0") tn2.ForeColor = Color.Green;
-                                        else if (curTweakString[12 + (parsed1 - 1) * 5] == "1") tn2.ForeColor = Color.DarkOrange;
-                                        else if (curTweakString[12 + (parsed1 - 1) * 5] == "2") tn2.ForeColor = Color.Red;
+                                        if (curTweakString[12 + (valueCount - 1) * 5] == "0") tn2.ForeColor = Color.Green;
+                                        else if (curTweakString[12 + (valueCount - 1) * 5] == "1") tn2.ForeColor = Color.DarkOrange;
+                                        else if (curTweakString[12 + (valueCount - 1) * 5] == "2") tn2.ForeColor = Color.Red;
                                     }
 
                                 }
@@ -882,7 +882,7 @@ namespace WindowsDynamicRegistryTweaker
                         {
                             if (curTweakString[0].Contains(OS.ToString())
                             &&
-                            curTweakString[1] == categores[i].Split(";".ToCharArray())[1].ToString())
+                            curTweakString[1] == shownCategories[i].Split(";".ToCharArray())[1])
                             {
                                 tweaksCount++;
                                 TreeNode tn2;
