@@ -63,9 +63,9 @@ namespace WindowsDynamicRegistryTweaker
                                     File.Delete(files[i]);
                                     cleanedBytes += bytes;
                                 }
-                                catch (Exception solvedSecond)
+                                catch (Exception ex)
                                 {
-                                    Log("Error: " + solvedSecond.Message);
+                                    Log("Error: " + ex.Message);
                                 }
                             }
                             else
@@ -98,9 +98,9 @@ namespace WindowsDynamicRegistryTweaker
                                 File.Delete(files[i]);
                                 cleanedBytes += bytes;
                             }
-                            catch (Exception solvedSecond)
+                            catch (Exception ex)
                             {
-                                Log("Error: " + solvedSecond.Message);
+                                Log("Error: " + ex.Message);
                             }
                         }
                         else
@@ -115,20 +115,20 @@ namespace WindowsDynamicRegistryTweaker
             // segment leaves "C:\Users", whatever the profile folder is named. If HOMEPATH is
             // unset, Remove is called on null and throws, so the method exits before the registry
             // step and the list view update.
-            string HOMEDRIVE = Environment.GetEnvironmentVariable("HOMEDRIVE") + Environment.GetEnvironmentVariable("HOMEPATH").Remove(Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
-            string[] homePaths = Directory.GetDirectories(HOMEDRIVE);
-            string wePath = Environment.GetFolderPath(Environment.SpecialFolder.History);
-            string[] wePathX = wePath.Split("\\".ToCharArray());
-            // WEV is the last segment of the History path. abPathX is the segment above the last
-            // one in LocalApplicationData, which is "AppData" for "C:\Users\<user>\AppData\Local".
-            // Each profile is therefore probed at "<profile>\AppData\<WEV>".
-            string WEV = wePathX[wePathX.Length - 1];
-            string abPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            userPath = abPath.Split("\\".ToCharArray());
-            string abPathX = userPath[userPath.Length - 2];
+            string profilesFolder = Environment.GetEnvironmentVariable("HOMEDRIVE") + Environment.GetEnvironmentVariable("HOMEPATH").Remove(Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
+            string[] homePaths = Directory.GetDirectories(profilesFolder);
+            string[] historyPathParts = historyPath.Split("\\".ToCharArray());
+            // historyFolderName is the last segment of the History path. appDataFolderName is the
+            // segment above the last one in LocalApplicationData, which is "AppData" for
+            // "C:\Users\<user>\AppData\Local". Each profile is therefore probed at
+            // "<profile>\AppData\<historyFolderName>".
+            string historyFolderName = historyPathParts[historyPathParts.Length - 1];
+            string localApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            userPath = localApplicationData.Split("\\".ToCharArray());
+            string appDataFolderName = userPath[userPath.Length - 2];
             for (int r = 0; r < homePaths.Length; r++)
             {
-                string foundPath = homePaths[r] + "\\" + abPathX + "\\" + WEV;
+                string foundPath = homePaths[r] + "\\" + appDataFolderName + "\\" + historyFolderName;
                 if (Directory.Exists(foundPath))
                 {
                     try
@@ -146,9 +146,9 @@ namespace WindowsDynamicRegistryTweaker
                                     File.Delete(files[i]);
                                     cleanedBytes += bytes;
                                 }
-                                catch (Exception solvedSecond)
+                                catch (Exception ex)
                                 {
-                                    Log("Error: " + solvedSecond.Message);
+                                    Log("Error: " + ex.Message);
                                 }
                             }
                             else
@@ -178,8 +178,8 @@ namespace WindowsDynamicRegistryTweaker
                 {
                     // HKEY_USERS lists only the hives currently loaded, so profiles that aren't
                     // loaded are not reached.
-                    string[] getCu = Registry.Users.GetSubKeyNames();
-                    foreach (string key in getCu)
+                    string[] userHives = Registry.Users.GetSubKeyNames();
+                    foreach (string key in userHives)
                     {
                         RegistryKey explorerKey = Registry.Users.OpenSubKey(key + "\\Software\\Microsoft\\Windows\\CurrentVersion\\Explorer");
                         // Hives without an Explorer key return null and are skipped.
@@ -187,11 +187,11 @@ namespace WindowsDynamicRegistryTweaker
                         {
                             continue;
                         }
-                        string[] findUa = explorerKey.GetSubKeyNames();
+                        string[] explorerSubKeys = explorerKey.GetSubKeyNames();
                         explorerKey.Close();
                         // Checking first means a hive without UserAssist doesn't throw and end the
                         // loop.
-                        if (findUa.Contains("UserAssist"))
+                        if (explorerSubKeys.Contains("UserAssist"))
                         {
                             Registry.Users.DeleteSubKeyTree(key + "\\Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\UserAssist");
                         }
@@ -264,9 +264,9 @@ namespace WindowsDynamicRegistryTweaker
                                     File.Delete(files[i]);
                                     cleanedBytes += bytes;
                                 }
-                                catch (Exception solvedSecond)
+                                catch (Exception ex)
                                 {
-                                    Log("Error: " + solvedSecond.Message);
+                                    Log("Error: " + ex.Message);
                                 }
                             }
                             else
@@ -319,9 +319,9 @@ namespace WindowsDynamicRegistryTweaker
                                     File.Delete(files[i]);
                                     cleanedBytes += bytes;
                                 }
-                                catch (Exception solvedSecond)
+                                catch (Exception ex)
                                 {
-                                    Log("Error: " + solvedSecond.Message);
+                                    Log("Error: " + ex.Message);
                                 }
                             }
                             else
@@ -379,9 +379,9 @@ namespace WindowsDynamicRegistryTweaker
                                         File.Delete(files[i]);
                                         cleanedBytes += bytes;
                                     }
-                                    catch (Exception solvedSecond)
+                                    catch (Exception ex)
                                     {
-                                        Log("Error: " + solvedSecond.Message);
+                                        Log("Error: " + ex.Message);
                                     }
                                 }
                                 else
@@ -434,9 +434,9 @@ namespace WindowsDynamicRegistryTweaker
                                 File.Delete(files[i]);
                                 cleanedBytes += bytes;
                             }
-                            catch (Exception solvedSecond)
+                            catch (Exception ex)
                             {
-                                Log("Error: " + solvedSecond.Message);
+                                Log("Error: " + ex.Message);
                             }
                         }
                         else
@@ -489,9 +489,9 @@ namespace WindowsDynamicRegistryTweaker
                                     File.Delete(files[i]);
                                     cleanedBytes += bytes;
                                 }
-                                catch (Exception solvedSecond)
+                                catch (Exception ex)
                                 {
-                                    Log("Error: " + solvedSecond.Message);
+                                    Log("Error: " + ex.Message);
                                 }
                             }
                             else
@@ -556,9 +556,9 @@ namespace WindowsDynamicRegistryTweaker
                                         File.Delete(files[i]);
                                         cleanedBytes += bytes;
                                     }
-                                    catch (Exception solvedSecond)
+                                    catch (Exception ex)
                                     {
-                                        Log("Error: " + solvedSecond.Message);
+                                        Log("Error: " + ex.Message);
                                     }
                                 }
                                 else
@@ -611,9 +611,9 @@ namespace WindowsDynamicRegistryTweaker
                                     File.Delete(files[i]);
                                     cleanedBytes += bytes;
                                 }
-                                catch (Exception solvedSecond)
+                                catch (Exception ex)
                                 {
-                                    Log("Error: " + solvedSecond.Message);
+                                    Log("Error: " + ex.Message);
                                 }
                             }
                             else
@@ -666,9 +666,9 @@ namespace WindowsDynamicRegistryTweaker
                                     File.Delete(files[i]);
                                     cleanedBytes += bytes;
                                 }
-                                catch (Exception solvedSecond)
+                                catch (Exception ex)
                                 {
-                                    Log("Error: " + solvedSecond.Message);
+                                    Log("Error: " + ex.Message);
                                 }
                             }
                             else
@@ -699,9 +699,9 @@ namespace WindowsDynamicRegistryTweaker
                                     File.Delete(files[i]);
                                     cleanedBytes += bytes;
                                 }
-                                catch (Exception solvedSecond)
+                                catch (Exception ex)
                                 {
-                                    Log("Error: " + solvedSecond.Message);
+                                    Log("Error: " + ex.Message);
                                 }
                             }
                             else
@@ -754,9 +754,9 @@ namespace WindowsDynamicRegistryTweaker
                                     File.Delete(files[i]);
                                     cleanedBytes += bytes;
                                 }
-                                catch (Exception solvedSecond)
+                                catch (Exception ex)
                                 {
-                                    Log("Error: " + solvedSecond.Message);
+                                    Log("Error: " + ex.Message);
                                 }
                             }
                             else
@@ -768,19 +768,19 @@ namespace WindowsDynamicRegistryTweaker
                     catch (Exception ex) { Log("Error: " + ex.Message); }
                 }
             }
-            // hsPath is the segment above the last one in LocalApplicationData, which is "AppData"
-            // for "C:\Users\<user>\AppData\Local". Each profile is therefore probed at
+            // appDataFolderName is the segment above the last one in LocalApplicationData, which is
+            // "AppData" for "C:\Users\<user>\AppData\Local". Each profile is therefore probed at
             // "<profile>\AppData\Temporary Internet Files".
-            string lPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            userPath = lPath.Split("\\".ToCharArray());
-            string hsPath = userPath[userPath.Length - 2];
+            string localApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            userPath = localApplicationData.Split("\\".ToCharArray());
+            string appDataFolderName = userPath[userPath.Length - 2];
             // This is the same derivation as in ClearRecentHistory. An unset HOMEPATH throws here,
             // before the log and list view are updated.
-            string HOMEDRIVE = Environment.GetEnvironmentVariable("HOMEDRIVE") + Environment.GetEnvironmentVariable("HOMEPATH").Remove(Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
-            string[] homePaths = Directory.GetDirectories(HOMEDRIVE);
+            string profilesFolder = Environment.GetEnvironmentVariable("HOMEDRIVE") + Environment.GetEnvironmentVariable("HOMEPATH").Remove(Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
+            string[] homePaths = Directory.GetDirectories(profilesFolder);
             foreach (string hPath in homePaths)
             {
-                string foundPath = hPath + "\\" + hsPath + "\\Temporary Internet Files";
+                string foundPath = hPath + "\\" + appDataFolderName + "\\Temporary Internet Files";
                 if (Directory.Exists(foundPath))
                 {
                     try
@@ -798,9 +798,9 @@ namespace WindowsDynamicRegistryTweaker
                                     File.Delete(files[i]);
                                     cleanedBytes += bytes;
                                 }
-                                catch (Exception solvedSecond)
+                                catch (Exception ex)
                                 {
-                                    Log("Error: " + solvedSecond.Message);
+                                    Log("Error: " + ex.Message);
                                 }
                             }
                             else
