@@ -26,18 +26,18 @@ namespace WindowsDynamicRegistryTweaker
             string HomeFolder = HomeDrive + Environment.GetEnvironmentVariable("HOMEPATH").Remove(Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
             // Each subfolder of the profiles root is treated as a user profile to visit, not only
             // the current user's.
-            string[] drives = System.IO.Directory.GetDirectories(HomeFolder);
+            string[] profileFolders = System.IO.Directory.GetDirectories(HomeFolder);
             string LocalApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
             // The last two segments of the current user's local application data path are reused
             // for every profile. For "C:\Users\bob\AppData\Local" they are "AppData" and "Local".
             string[] SplittedPath = LocalApplicationData.Split(@"\".ToCharArray());
 
-            for (int k = 0; k < drives.Length; k++)
+            for (int k = 0; k < profileFolders.Length; k++)
             {
                 // Builds the same relative location inside each profile. For example,
                 // "C:\Users\ann" gives "C:\Users\ann\AppData\Local\Google\Chrome\User
                 // Data\Default".
-                string strLocal = drives[k] + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Google\Chrome\User Data\Default";
+                string strLocal = profileFolders[k] + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Google\Chrome\User Data\Default";
 
                 if (Directory.Exists(strLocal))
                 {
@@ -87,18 +87,18 @@ namespace WindowsDynamicRegistryTweaker
             // Second pass: the profiles root is taken from the first two segments of the local
             // application data path instead of from HOMEPATH. For "C:\Users\bob\AppData\Local"
             // this gives "C:\Users".
-            string strLocalX64 = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            string strLocal2X64 = strLocalX64.Split(@"\".ToCharArray())[0] + @"\" + strLocalX64.Split(@"\".ToCharArray())[1];
+            string localData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            string profilesRoot = localData.Split(@"\".ToCharArray())[0] + @"\" + localData.Split(@"\".ToCharArray())[1];
             // Only the top level is listed, so each entry is one profile folder.
-            string[] drivesX64 = System.IO.Directory.GetDirectories(strLocal2X64, "*", SearchOption.TopDirectoryOnly);
-            SplittedPath = strLocalX64.Split(@"\".ToCharArray());
-            foreach (string drivex64 in drivesX64)
+            string[] localDataProfileFolders = System.IO.Directory.GetDirectories(profilesRoot, "*", SearchOption.TopDirectoryOnly);
+            SplittedPath = localData.Split(@"\".ToCharArray());
+            foreach (string profileFolder in localDataProfileFolders)
             {
-                string strLocal = drivex64 + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Google\Chrome\User Data\Default";
+                string strLocal = profileFolder + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Google\Chrome\User Data\Default";
 
                 // A profile already visited from the first root is skipped, so no file is counted
                 // twice.
-                if (Directory.Exists(strLocal) && !Array.Exists(drives, drive => drive.Equals(drivex64, StringComparison.OrdinalIgnoreCase)))
+                if (Directory.Exists(strLocal) && !Array.Exists(profileFolders, visited => visited.Equals(profileFolder, StringComparison.OrdinalIgnoreCase)))
                 {
                     try
                     {
@@ -159,13 +159,13 @@ namespace WindowsDynamicRegistryTweaker
 
             string HomeDrive = Environment.GetEnvironmentVariable("HOMEDRIVE");   // e.g. c:
             string HomeFolder = HomeDrive + Environment.GetEnvironmentVariable("HOMEPATH").Remove(Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
-            string[] drives = System.IO.Directory.GetDirectories(HomeFolder);
+            string[] profileFolders = System.IO.Directory.GetDirectories(HomeFolder);
             string LocalApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
             string[] SplittedPath = LocalApplicationData.Split(@"\".ToCharArray());
 
-            for (int k = 0; k < drives.Length; k++)
+            for (int k = 0; k < profileFolders.Length; k++)
             {
-                string strLocal = drives[k] + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Apple Computer\Safari";
+                string strLocal = profileFolders[k] + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Apple Computer\Safari";
 
                 if (Directory.Exists(strLocal))
                 {
@@ -223,23 +223,21 @@ namespace WindowsDynamicRegistryTweaker
 
             string HomeDrive = Environment.GetEnvironmentVariable("HOMEDRIVE");   // e.g. c:
             string HomeFolder = HomeDrive + Environment.GetEnvironmentVariable("HOMEPATH").Remove(Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
-            string[] drives = System.IO.Directory.GetDirectories(HomeFolder);
+            string[] profileFolders = System.IO.Directory.GetDirectories(HomeFolder);
             string LocalApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
             string[] SplittedPath = LocalApplicationData.Split(@"\".ToCharArray());
-            // user is assigned here but never read by this method.
-            string user = SplittedPath[SplittedPath.Length - 2];
 
             // Each entry is appended directly to the profile's local data path and already starts
             // with a backslash.
             string[] foldernames = new string[] { @"\Opera\Opera\cache", @"\Opera\Opera\icons", @"\Opera\Opera\opcache", @"\Opera\Opera\temporary_downloads", @"\Opera\Opera\thumbnails", @"\Opera\Opera\vps" };
 
-            for (int k = 0; k < drives.Length; k++)
+            for (int k = 0; k < profileFolders.Length; k++)
             {
                 foreach (string foldername in foldernames)
                 {
                     // Unlike the other cleaners, no separator is added here, because each folder
                     // name supplies its own.
-                    string strLocal = drives[k] + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + foldername;
+                    string strLocal = profileFolders[k] + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + foldername;
 
                     if (Directory.Exists(strLocal))
                     {
@@ -450,13 +448,13 @@ namespace WindowsDynamicRegistryTweaker
 
             string HomeDrive = Environment.GetEnvironmentVariable("HOMEDRIVE");   // e.g. c:
             string HomeFolder = HomeDrive + Environment.GetEnvironmentVariable("HOMEPATH").Remove(Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
-            string[] drives = System.IO.Directory.GetDirectories(HomeFolder);
+            string[] profileFolders = System.IO.Directory.GetDirectories(HomeFolder);
             string LocalApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
             string[] SplittedPath = LocalApplicationData.Split(@"\".ToCharArray());
 
-            for (int k = 0; k < drives.Length; k++)
+            for (int k = 0; k < profileFolders.Length; k++)
             {
-                string strLocal = drives[k] + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Chromium\User Data\Default\Cache";
+                string strLocal = profileFolders[k] + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Chromium\User Data\Default\Cache";
 
                 if (Directory.Exists(strLocal))
                 {
@@ -510,13 +508,13 @@ namespace WindowsDynamicRegistryTweaker
 
             string HomeDrive = Environment.GetEnvironmentVariable("HOMEDRIVE");   // e.g. c:
             string HomeFolder = HomeDrive + Environment.GetEnvironmentVariable("HOMEPATH").Remove(Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
-            string[] drives = System.IO.Directory.GetDirectories(HomeFolder);
+            string[] profileFolders = System.IO.Directory.GetDirectories(HomeFolder);
             string LocalApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
             string[] SplittedPath = LocalApplicationData.Split(@"\".ToCharArray());
 
-            for (int k = 0; k < drives.Length; k++)
+            for (int k = 0; k < profileFolders.Length; k++)
             {
-                string strLocal = drives[k] + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Chromium\User Data\Default";
+                string strLocal = profileFolders[k] + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Chromium\User Data\Default";
 
                 if (Directory.Exists(strLocal))
                 {
@@ -555,17 +553,17 @@ namespace WindowsDynamicRegistryTweaker
             }
 
             // Second pass over the profile folders found from the local application data path.
-            string strLocalX64 = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            string strLocal2X64 = strLocalX64.Split(@"\".ToCharArray())[0] + @"\" + strLocalX64.Split(@"\".ToCharArray())[1];
-            string[] drivesX64 = System.IO.Directory.GetDirectories(strLocal2X64, "*", SearchOption.TopDirectoryOnly);
-            SplittedPath = strLocalX64.Split(@"\".ToCharArray());
-            foreach (string drivex64 in drivesX64)
+            string localData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            string profilesRoot = localData.Split(@"\".ToCharArray())[0] + @"\" + localData.Split(@"\".ToCharArray())[1];
+            string[] localDataProfileFolders = System.IO.Directory.GetDirectories(profilesRoot, "*", SearchOption.TopDirectoryOnly);
+            SplittedPath = localData.Split(@"\".ToCharArray());
+            foreach (string profileFolder in localDataProfileFolders)
             {
-                string strLocal = drivex64 + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Chromium\User Data\Default";
+                string strLocal = profileFolder + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Chromium\User Data\Default";
 
                 // A profile already visited from the first root is skipped, so no file is counted
                 // twice.
-                if (Directory.Exists(strLocal) && !Array.Exists(drives, drive => drive.Equals(drivex64, StringComparison.OrdinalIgnoreCase)))
+                if (Directory.Exists(strLocal) && !Array.Exists(profileFolders, visited => visited.Equals(profileFolder, StringComparison.OrdinalIgnoreCase)))
                 {
                     try
                     {
@@ -623,13 +621,13 @@ namespace WindowsDynamicRegistryTweaker
 
             string HomeDrive = Environment.GetEnvironmentVariable("HOMEDRIVE");   // e.g. c:
             string HomeFolder = HomeDrive + Environment.GetEnvironmentVariable("HOMEPATH").Remove(Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
-            string[] drives = System.IO.Directory.GetDirectories(HomeFolder);
+            string[] profileFolders = System.IO.Directory.GetDirectories(HomeFolder);
             string LocalApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
             string[] SplittedPath = LocalApplicationData.Split(@"\".ToCharArray());
 
-            for (int k = 0; k < drives.Length; k++)
+            for (int k = 0; k < profileFolders.Length; k++)
             {
-                string strLocal = drives[k] + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Chromium\User Data\Default";
+                string strLocal = profileFolders[k] + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Chromium\User Data\Default";
 
                 if (Directory.Exists(strLocal))
                 {
@@ -666,17 +664,17 @@ namespace WindowsDynamicRegistryTweaker
                 }
             }
 
-            string strLocalX64 = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            string strLocal2X64 = strLocalX64.Split(@"\".ToCharArray())[0] + @"\" + strLocalX64.Split(@"\".ToCharArray())[1];
-            string[] drivesX64 = System.IO.Directory.GetDirectories(strLocal2X64, "*", SearchOption.TopDirectoryOnly);
-            SplittedPath = strLocalX64.Split(@"\".ToCharArray());
-            foreach (string drivex64 in drivesX64)
+            string localData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            string profilesRoot = localData.Split(@"\".ToCharArray())[0] + @"\" + localData.Split(@"\".ToCharArray())[1];
+            string[] localDataProfileFolders = System.IO.Directory.GetDirectories(profilesRoot, "*", SearchOption.TopDirectoryOnly);
+            SplittedPath = localData.Split(@"\".ToCharArray());
+            foreach (string profileFolder in localDataProfileFolders)
             {
-                string strLocal = drivex64 + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Chromium\User Data\Default";
+                string strLocal = profileFolder + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Chromium\User Data\Default";
 
                 // A profile already visited from the first root is skipped, so no file is counted
                 // twice.
-                if (Directory.Exists(strLocal) && !Array.Exists(drives, drive => drive.Equals(drivex64, StringComparison.OrdinalIgnoreCase)))
+                if (Directory.Exists(strLocal) && !Array.Exists(profileFolders, visited => visited.Equals(profileFolder, StringComparison.OrdinalIgnoreCase)))
                 {
                     try
                     {
@@ -732,13 +730,13 @@ namespace WindowsDynamicRegistryTweaker
 
             string HomeDrive = Environment.GetEnvironmentVariable("HOMEDRIVE");   // e.g. c:
             string HomeFolder = HomeDrive + Environment.GetEnvironmentVariable("HOMEPATH").Remove(Environment.GetEnvironmentVariable("HOMEPATH").LastIndexOf('\\'));
-            string[] drives = System.IO.Directory.GetDirectories(HomeFolder);
+            string[] profileFolders = System.IO.Directory.GetDirectories(HomeFolder);
             string LocalApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
             string[] SplittedPath = LocalApplicationData.Split(@"\".ToCharArray());
 
-            for (int k = 0; k < drives.Length; k++)
+            for (int k = 0; k < profileFolders.Length; k++)
             {
-                string strLocal = drives[k] + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Chromium\User Data\Default";
+                string strLocal = profileFolders[k] + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Chromium\User Data\Default";
 
                 if (Directory.Exists(strLocal))
                 {
@@ -773,17 +771,17 @@ namespace WindowsDynamicRegistryTweaker
                 }
             }
 
-            string strLocalX64 = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            string strLocal2X64 = strLocalX64.Split(@"\".ToCharArray())[0] + @"\" + strLocalX64.Split(@"\".ToCharArray())[1];
-            string[] drivesX64 = System.IO.Directory.GetDirectories(strLocal2X64, "*", SearchOption.TopDirectoryOnly);
-            SplittedPath = strLocalX64.Split(@"\".ToCharArray());
-            foreach (string drivex64 in drivesX64)
+            string localData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            string profilesRoot = localData.Split(@"\".ToCharArray())[0] + @"\" + localData.Split(@"\".ToCharArray())[1];
+            string[] localDataProfileFolders = System.IO.Directory.GetDirectories(profilesRoot, "*", SearchOption.TopDirectoryOnly);
+            SplittedPath = localData.Split(@"\".ToCharArray());
+            foreach (string profileFolder in localDataProfileFolders)
             {
-                string strLocal = drivex64 + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Chromium\User Data\Default";
+                string strLocal = profileFolder + @"\" + SplittedPath[SplittedPath.Length - 2] + @"\" + SplittedPath[SplittedPath.Length - 1] + @"\" + @"Chromium\User Data\Default";
 
                 // A profile already visited from the first root is skipped, so no file is counted
                 // twice.
-                if (Directory.Exists(strLocal) && !Array.Exists(drives, drive => drive.Equals(drivex64, StringComparison.OrdinalIgnoreCase)))
+                if (Directory.Exists(strLocal) && !Array.Exists(profileFolders, visited => visited.Equals(profileFolder, StringComparison.OrdinalIgnoreCase)))
                 {
                     try
                     {
@@ -835,32 +833,30 @@ namespace WindowsDynamicRegistryTweaker
         /// </summary>
         private string GetFlexFilesize(long fileLength)
         {
-            long FileBytes = fileLength;
-
             string FlexFileSize = "";
             // Zero and negative values also take this branch and are shown in plain bytes.
-            if (FileBytes < 1024)
+            if (fileLength < 1024)
             {
-                FlexFileSize = FileBytes.ToString() + " B";
+                FlexFileSize = fileLength.ToString() + " B";
             }
-            else if ((1024 <= FileBytes) && (FileBytes < Math.Pow(1024, 2)))
+            else if ((1024 <= fileLength) && (fileLength < Math.Pow(1024, 2)))
             {
                 // Math.Pow returns a double, so this is a floating-point division, not an integer
                 // one; 1100 gives 1.07.
-                double FileKBytes = Math.Round((FileBytes / Math.Pow(1024, 1)), 2);
+                double FileKBytes = Math.Round((fileLength / Math.Pow(1024, 1)), 2);
                 // ToString uses the current culture, so the decimal separator may be a comma.
                 FlexFileSize = FileKBytes.ToString() + " KB";
             }
-            else if ((Math.Pow(1024, 2) <= FileBytes) && (FileBytes < Math.Pow(1024, 3)))
+            else if ((Math.Pow(1024, 2) <= fileLength) && (fileLength < Math.Pow(1024, 3)))
             {
-                double FileMBytes = Math.Round((FileBytes / Math.Pow(1024, 2)), 2);
+                double FileMBytes = Math.Round((fileLength / Math.Pow(1024, 2)), 2);
                 FlexFileSize = FileMBytes.ToString() + " MB";
             }
-            else if ((Math.Pow(1024, 3) <= FileBytes) && (FileBytes < Math.Pow(1024, 4)))
+            else if ((Math.Pow(1024, 3) <= fileLength) && (fileLength < Math.Pow(1024, 4)))
             {
                 // No branch matches values of 1024^4 bytes and above, so the initial FlexFileSize
                 // is returned for them.
-                FlexFileSize = Math.Round((FileBytes / Math.Pow(1024, 3)), 2).ToString() + " GB";
+                FlexFileSize = Math.Round((fileLength / Math.Pow(1024, 3)), 2).ToString() + " GB";
             }
 
             return FlexFileSize;
