@@ -28,7 +28,7 @@ namespace WindowsDynamicRegistryTweaker {
             var rootPath = ADData.Split("\\".ToCharArray())[0] + "\\" + ADData.Split("\\".ToCharArray())[1];
             // GetDirectories runs outside any try block, so a profile root that cannot be listed
             // throws to the caller and no count or list text is written.
-            var Folders = Directory.GetDirectories(@rootPath, "*", SearchOption.TopDirectoryOnly);
+            var Folders = Directory.GetDirectories(rootPath, "*", SearchOption.TopDirectoryOnly);
             var SplitADPath = ADData.Split("\\".ToCharArray());
             foreach (var folder in Folders)
             {
@@ -38,14 +38,14 @@ namespace WindowsDynamicRegistryTweaker {
                 // C:\Users\alice\AppData\Roaming\Microsoft\Office\Recent. This assumes every
                 // profile uses the same AppData layout as the current user.
                 var path = folder + "\\" + SplitADPath[SplitADPath.Length - 2] + "\\" + SplitADPath[SplitADPath.Length - 1] + "\\Microsoft\\Office\\Recent";
-                if (Directory.Exists(@"" + path))
+                if (Directory.Exists(path))
                 {
                     try
                     {
                         // One try wraps the whole listing of a profile. If listing or reading a
                         // size fails, the rest of that profile is skipped, but the other profiles
                         // are still scanned.
-                        string[] filePaths = Directory.GetFiles(@"" + path, "*", SearchOption.AllDirectories);
+                        string[] filePaths = Directory.GetFiles(path, "*", SearchOption.AllDirectories);
                         foreach (var filePath in filePaths)
                         {
                             System.IO.FileInfo fileInfo = new FileInfo(filePath);
@@ -110,16 +110,16 @@ namespace WindowsDynamicRegistryTweaker {
             long byteCount = 0;
             var ADData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
             var rootPath = ADData.Split("\\".ToCharArray())[0] + "\\" + ADData.Split("\\".ToCharArray())[1];
-            var Folders = Directory.GetDirectories(@rootPath, "*", SearchOption.TopDirectoryOnly);
+            var Folders = Directory.GetDirectories(rootPath, "*", SearchOption.TopDirectoryOnly);
             var SplitADPath = ADData.Split("\\".ToCharArray());
             foreach (var folder in Folders)
             {
                 var path = folder + "\\" + SplitADPath[SplitADPath.Length - 2] + "\\" + SplitADPath[SplitADPath.Length - 1] + "\\Microsoft\\Sticky Notes";
-                if (Directory.Exists(@"" + path))
+                if (Directory.Exists(path))
                 {
                     try
                     {
-                        string[] filePaths = Directory.GetFiles(@"" + path, "*", SearchOption.AllDirectories);
+                        string[] filePaths = Directory.GetFiles(path, "*", SearchOption.AllDirectories);
                         foreach (var filePath in filePaths)
                         {
                             System.IO.FileInfo fileInfo = new FileInfo(filePath);
@@ -174,16 +174,16 @@ namespace WindowsDynamicRegistryTweaker {
             long byteCount = 0;
             var ADData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
             var rootPath = ADData.Split("\\".ToCharArray())[0] + "\\" + ADData.Split("\\".ToCharArray())[1];
-            var Folders = Directory.GetDirectories(@rootPath, "*", SearchOption.TopDirectoryOnly);
+            var Folders = Directory.GetDirectories(rootPath, "*", SearchOption.TopDirectoryOnly);
             var SplitADPath = ADData.Split("\\".ToCharArray());
             foreach (var folder in Folders)
             {
                 var path = folder + "\\" + SplitADPath[SplitADPath.Length - 2] + "\\" + SplitADPath[SplitADPath.Length - 1] + "\\Microsoft\\Windows\\IECompatCache";
-                if (Directory.Exists(@"" + path))
+                if (Directory.Exists(path))
                 {
                     try
                     {
-                        string[] filePaths = Directory.GetFiles(@"" + path, "*", SearchOption.AllDirectories);
+                        string[] filePaths = Directory.GetFiles(path, "*", SearchOption.AllDirectories);
                         foreach (var filePath in filePaths)
                         {
                             System.IO.FileInfo fileInfo = new FileInfo(filePath);
@@ -237,16 +237,16 @@ namespace WindowsDynamicRegistryTweaker {
             long byteCount = 0;
             var ADData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
             var rootPath = ADData.Split("\\".ToCharArray())[0] + "\\" + ADData.Split("\\".ToCharArray())[1];
-            var Folders = Directory.GetDirectories(@rootPath, "*", SearchOption.TopDirectoryOnly);
+            var Folders = Directory.GetDirectories(rootPath, "*", SearchOption.TopDirectoryOnly);
             var SplitADPath = ADData.Split("\\".ToCharArray());
             foreach (var folder in Folders)
             {
                 var path = folder + "\\" + SplitADPath[SplitADPath.Length - 2] + "\\" + SplitADPath[SplitADPath.Length - 1] + "\\DAEMON Tools Lite";
-                if (Directory.Exists(@"" + path))
+                if (Directory.Exists(path))
                 {
                     try
                     {
-                        string[] filePaths = Directory.GetFiles(@"" + path, "*", SearchOption.AllDirectories);
+                        string[] filePaths = Directory.GetFiles(path, "*", SearchOption.AllDirectories);
                         foreach (var filePath in filePaths)
                         {
                             System.IO.FileInfo fileInfo = new FileInfo(filePath);
@@ -299,13 +299,13 @@ namespace WindowsDynamicRegistryTweaker {
             // becomes just "\Temp", a folder at the root of the current drive.
             var winroot = Environment.GetEnvironmentVariable("windir");
             var path = winroot + @"\Temp";
-            if (Directory.Exists(@"" + path))
+            if (Directory.Exists(path))
             {
                 try
                 {
                     // AllDirectories lists files in every subfolder, but only files are deleted.
                     // Empty folders are left in place.
-                    string[] filePaths = Directory.GetFiles(@"" + path, "*", SearchOption.AllDirectories);
+                    string[] filePaths = Directory.GetFiles(path, "*", SearchOption.AllDirectories);
                     foreach (var filePath in filePaths)
                     {
                             // A file that is locked or in use fails its own delete and is logged.
@@ -360,11 +360,11 @@ namespace WindowsDynamicRegistryTweaker {
             long byteCount = 0;
             var winroot = Environment.GetEnvironmentVariable("windir");
             var path = winroot + @"\Logs";
-            if (Directory.Exists(@"" + path))
+            if (Directory.Exists(path))
             {
                 try
                 {
-                    string[] filePaths = Directory.GetFiles(@"" + path, "*", SearchOption.AllDirectories);
+                    string[] filePaths = Directory.GetFiles(path, "*", SearchOption.AllDirectories);
                     foreach (var filePath in filePaths)
                     {
                             System.IO.FileInfo fileInfo = new FileInfo(filePath);
@@ -415,11 +415,11 @@ namespace WindowsDynamicRegistryTweaker {
             long byteCount = 0;
             var winroot = Environment.GetEnvironmentVariable("windir");
             var path = winroot + @"\Prefetch";
-            if (Directory.Exists(@"" + path))
+            if (Directory.Exists(path))
             {
                 try
                 {
-                    string[] filePaths = Directory.GetFiles(@"" + path, "*", SearchOption.AllDirectories);
+                    string[] filePaths = Directory.GetFiles(path, "*", SearchOption.AllDirectories);
                     foreach (var filePath in filePaths)
                     {
                             System.IO.FileInfo fileInfo = new FileInfo(filePath);
@@ -470,11 +470,11 @@ namespace WindowsDynamicRegistryTweaker {
             long byteCount = 0;
             var winroot = Environment.GetEnvironmentVariable("windir");
             var path = winroot + @"\Downloaded Program Files";
-            if (Directory.Exists(@"" + path))
+            if (Directory.Exists(path))
             {
                 try
                 {
-                    string[] filePaths = Directory.GetFiles(@"" + path, "*", SearchOption.AllDirectories);
+                    string[] filePaths = Directory.GetFiles(path, "*", SearchOption.AllDirectories);
                     foreach (var filePath in filePaths)
                     {
                             System.IO.FileInfo fileInfo = new FileInfo(filePath);
@@ -525,11 +525,11 @@ namespace WindowsDynamicRegistryTweaker {
             long byteCount = 0;
             var winroot = Environment.GetEnvironmentVariable("windir");
             var path = winroot + @"\Downloaded Installations";
-            if (Directory.Exists(@"" + path))
+            if (Directory.Exists(path))
             {
                 try
                 {
-                    string[] filePaths = Directory.GetFiles(@"" + path, "*", SearchOption.AllDirectories);
+                    string[] filePaths = Directory.GetFiles(path, "*", SearchOption.AllDirectories);
                     foreach (var filePath in filePaths)
                     {
                             System.IO.FileInfo fileInfo = new FileInfo(filePath);
@@ -582,11 +582,11 @@ namespace WindowsDynamicRegistryTweaker {
             // separator, which Windows path handling collapses into C:\ATI.
             var pathRoot = Path.GetPathRoot(winroot);
             var path = pathRoot + @"\ATI";
-            if (Directory.Exists(@"" + path))
+            if (Directory.Exists(path))
             {
                 try
                 {
-                    string[] filePaths = Directory.GetFiles(@"" + path, "*", SearchOption.AllDirectories);
+                    string[] filePaths = Directory.GetFiles(path, "*", SearchOption.AllDirectories);
                     foreach (var filePath in filePaths)
                     {
                             System.IO.FileInfo fileInfo = new FileInfo(filePath);
@@ -639,11 +639,11 @@ namespace WindowsDynamicRegistryTweaker {
             var winroot = Environment.GetEnvironmentVariable("windir");
             var pathRoot = Path.GetPathRoot(winroot);
             var path = pathRoot + @"\NVIDIA";
-            if (Directory.Exists(@"" + path))
+            if (Directory.Exists(path))
             {
                 try
                 {
-                    string[] filePaths = Directory.GetFiles(@"" + path, "*", SearchOption.AllDirectories);
+                    string[] filePaths = Directory.GetFiles(path, "*", SearchOption.AllDirectories);
                     foreach (var filePath in filePaths)
                     {
                             System.IO.FileInfo fileInfo = new FileInfo(filePath);
@@ -710,11 +710,11 @@ namespace WindowsDynamicRegistryTweaker {
             long byteCount = 0;
             var winroot = Environment.GetEnvironmentVariable("windir");
             var path = winroot + @"\SoftwareDistribution";
-            if (Directory.Exists(@"" + path))
+            if (Directory.Exists(path))
             {
                 try
                 {
-                    string[] filePaths = Directory.GetFiles(@"" + path, "*", SearchOption.AllDirectories);
+                    string[] filePaths = Directory.GetFiles(path, "*", SearchOption.AllDirectories);
                     foreach (var filePath in filePaths)
                     {
                             System.IO.FileInfo fileInfo = new FileInfo(filePath);
