@@ -315,20 +315,20 @@ namespace WindowsDynamicRegistryTweaker
             // C:\Users\name\AppData\Local this gives C:\Users, the folder that holds every
             // profile. This assumes profiles sit exactly one level below a top-level folder of the
             // drive.
-            string path1 = path.Split("\\".ToCharArray())[0] + "\\" + path.Split("\\".ToCharArray())[1];
+            string profilesRoot = path.Split("\\".ToCharArray())[0] + "\\" + path.Split("\\".ToCharArray())[1];
             // Listing the profile root is outside any try. An access error here leaves this method
             // without a log line and also ends the Cleaner loop.
-            String[] allFolders = Directory.GetDirectories(path1, "*", SearchOption.TopDirectoryOnly);
+            String[] allFolders = Directory.GetDirectories(profilesRoot, "*", SearchOption.TopDirectoryOnly);
             // For the same example the split gives five parts. The last two, AppData and Local,
             // are appended to each profile folder below, so the current user's layout is reused
             // for every profile.
-            string[] whatUser = path.Split("\\".ToCharArray());
+            string[] pathParts = path.Split("\\".ToCharArray());
             foreach (string folder in allFolders)
             {
                 // Rebuilds the same relative path inside every folder of the profile root, for
                 // example C:\Users\other\AppData\Local\Microsoft\Terminal Server Client\Cache.
                 // Folders that are not profiles simply fail the existence check.
-                string localApplicationPath = folder + "\\" + whatUser[whatUser.Length - 2] + "\\" + whatUser[whatUser.Length - 1] + "\\Microsoft\\Terminal Server Client\\Cache";
+                string localApplicationPath = folder + "\\" + pathParts[pathParts.Length - 2] + "\\" + pathParts[pathParts.Length - 1] + "\\Microsoft\\Terminal Server Client\\Cache";
                 if (Directory.Exists(localApplicationPath))
                 {
                     try
@@ -391,12 +391,12 @@ namespace WindowsDynamicRegistryTweaker
         {
             long tempSize = 0;
             string path = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            string path1 = path.Split("\\".ToCharArray())[0] + "\\" + path.Split("\\".ToCharArray())[1];
-            String[] allFolders = Directory.GetDirectories(path1, "*", SearchOption.TopDirectoryOnly);
-            string[] whatUser = path.Split("\\".ToCharArray());
+            string profilesRoot = path.Split("\\".ToCharArray())[0] + "\\" + path.Split("\\".ToCharArray())[1];
+            String[] allFolders = Directory.GetDirectories(profilesRoot, "*", SearchOption.TopDirectoryOnly);
+            string[] pathParts = path.Split("\\".ToCharArray());
             foreach (string folder in allFolders)
             {
-                string localApplicationPath = folder + "\\" + whatUser[whatUser.Length - 2] + "\\" + whatUser[whatUser.Length - 1] + "\\Microsoft\\WebsiteCache";
+                string localApplicationPath = folder + "\\" + pathParts[pathParts.Length - 2] + "\\" + pathParts[pathParts.Length - 1] + "\\Microsoft\\WebsiteCache";
                 if (Directory.Exists(localApplicationPath))
                 {
                     try
@@ -438,12 +438,12 @@ namespace WindowsDynamicRegistryTweaker
         {
             long tempSize = 0;
             string path = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            string path1 = path.Split("\\".ToCharArray())[0] + "\\" + path.Split("\\".ToCharArray())[1];
-            String[] allFolders = Directory.GetDirectories(path1, "*", SearchOption.TopDirectoryOnly);
-            string[] whatUser = path.Split("\\".ToCharArray());
+            string profilesRoot = path.Split("\\".ToCharArray())[0] + "\\" + path.Split("\\".ToCharArray())[1];
+            String[] allFolders = Directory.GetDirectories(profilesRoot, "*", SearchOption.TopDirectoryOnly);
+            string[] pathParts = path.Split("\\".ToCharArray());
             foreach (string folder in allFolders)
             {
-                string localApplicationPath = folder + "\\" + whatUser[whatUser.Length - 2] + "\\" + whatUser[whatUser.Length - 1] + "\\Microsoft\\Windows\\Burn";
+                string localApplicationPath = folder + "\\" + pathParts[pathParts.Length - 2] + "\\" + pathParts[pathParts.Length - 1] + "\\Microsoft\\Windows\\Burn";
                 if (Directory.Exists(localApplicationPath))
                 {
                     try
@@ -485,12 +485,12 @@ namespace WindowsDynamicRegistryTweaker
         {
             long tempSize = 0;
             string path = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            string path1 = path.Split("\\".ToCharArray())[0] + "\\" + path.Split("\\".ToCharArray())[1];
-            String[] allFolders = Directory.GetDirectories(path1, "*", SearchOption.TopDirectoryOnly);
-            string[] whatUser = path.Split("\\".ToCharArray());
+            string profilesRoot = path.Split("\\".ToCharArray())[0] + "\\" + path.Split("\\".ToCharArray())[1];
+            String[] allFolders = Directory.GetDirectories(profilesRoot, "*", SearchOption.TopDirectoryOnly);
+            string[] pathParts = path.Split("\\".ToCharArray());
             foreach (string folder in allFolders)
             {
-                string localApplicationPath = folder + "\\" + whatUser[whatUser.Length - 2] + "\\" + whatUser[whatUser.Length - 1] + "\\Microsoft\\Windows\\Caches";
+                string localApplicationPath = folder + "\\" + pathParts[pathParts.Length - 2] + "\\" + pathParts[pathParts.Length - 1] + "\\Microsoft\\Windows\\Caches";
                 if (Directory.Exists(localApplicationPath))
                 {
                     try
@@ -533,12 +533,12 @@ namespace WindowsDynamicRegistryTweaker
         {
             long tempSize = 0;
             string path = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            string path1 = path.Split("\\".ToCharArray())[0] + "\\" + path.Split("\\".ToCharArray())[1];
-            String[] allFolders = Directory.GetDirectories(path1, "*", SearchOption.TopDirectoryOnly);
-            string[] whatUser = path.Split("\\".ToCharArray());
+            string profilesRoot = path.Split("\\".ToCharArray())[0] + "\\" + path.Split("\\".ToCharArray())[1];
+            String[] allFolders = Directory.GetDirectories(profilesRoot, "*", SearchOption.TopDirectoryOnly);
+            string[] pathParts = path.Split("\\".ToCharArray());
             foreach (string folder in allFolders)
             {
-                string localApplicationPath = folder + "\\" + whatUser[whatUser.Length - 2] + "\\" + whatUser[whatUser.Length - 1] + "\\Temp";
+                string localApplicationPath = folder + "\\" + pathParts[pathParts.Length - 2] + "\\" + pathParts[pathParts.Length - 1] + "\\Temp";
                 if (Directory.Exists(localApplicationPath))
                 {
                     try
@@ -565,9 +565,9 @@ namespace WindowsDynamicRegistryTweaker
                     catch (Exception exe)
                     { Log("Error: " + exe.Message); }
                 }
-                // whatUser[whatUser.Length - 2] is the AppData part, so this reaches the LocalLow
-                // sibling of Local, for example C:\Users\name\AppData\LocalLow\Temp.
-                string localLowPath = folder + "\\" + whatUser[whatUser.Length - 2] + "\\LocalLow\\Temp";
+                // pathParts[pathParts.Length - 2] is the AppData part, so this reaches the
+                // LocalLow sibling of Local, for example C:\Users\name\AppData\LocalLow\Temp.
+                string localLowPath = folder + "\\" + pathParts[pathParts.Length - 2] + "\\LocalLow\\Temp";
                 if (Directory.Exists(localLowPath))
                 {
                     try
@@ -609,12 +609,12 @@ namespace WindowsDynamicRegistryTweaker
             // per-profile path becomes, for example, C:\Users\name\AppData\Roaming\Adobe\Flash
             // Player\AssetCache.
             string path = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-            string path1 = path.Split("\\".ToCharArray())[0] + "\\" + path.Split("\\".ToCharArray())[1];
-            String[] allFolders = Directory.GetDirectories(path1, "*", SearchOption.TopDirectoryOnly);
-            string[] whatUser = path.Split("\\".ToCharArray());
+            string profilesRoot = path.Split("\\".ToCharArray())[0] + "\\" + path.Split("\\".ToCharArray())[1];
+            String[] allFolders = Directory.GetDirectories(profilesRoot, "*", SearchOption.TopDirectoryOnly);
+            string[] pathParts = path.Split("\\".ToCharArray());
             foreach (string folder in allFolders)
             {
-                string flashPlayerPath = folder + "\\" + whatUser[whatUser.Length - 2] + "\\" + whatUser[whatUser.Length - 1] + "\\Adobe\\Flash Player\\AssetCache";
+                string flashPlayerPath = folder + "\\" + pathParts[pathParts.Length - 2] + "\\" + pathParts[pathParts.Length - 1] + "\\Adobe\\Flash Player\\AssetCache";
                 if (Directory.Exists(flashPlayerPath))
                 {
                     try
@@ -657,14 +657,14 @@ namespace WindowsDynamicRegistryTweaker
         {
             long tempSize = 0;
             string path = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-            // whatUser is split before path1 here. The order has no effect, since both read the
-            // same path.
-            string[] whatUser = path.Split("\\".ToCharArray());
-            string path1 = path.Split("\\".ToCharArray())[0] + "\\" + path.Split("\\".ToCharArray())[1];
-            String[] allFolders = Directory.GetDirectories(path1, "*", SearchOption.TopDirectoryOnly);
+            // pathParts is split before profilesRoot here. The order has no effect, since both
+            // read the same path.
+            string[] pathParts = path.Split("\\".ToCharArray());
+            string profilesRoot = path.Split("\\".ToCharArray())[0] + "\\" + path.Split("\\".ToCharArray())[1];
+            String[] allFolders = Directory.GetDirectories(profilesRoot, "*", SearchOption.TopDirectoryOnly);
             foreach (string folder in allFolders)
             {
-                string cookiesPath = folder + "\\" + whatUser[whatUser.Length - 2] + "\\" + whatUser[whatUser.Length - 1] + "\\Apple Computer\\Cookies";
+                string cookiesPath = folder + "\\" + pathParts[pathParts.Length - 2] + "\\" + pathParts[pathParts.Length - 1] + "\\Apple Computer\\Cookies";
                 if (Directory.Exists(cookiesPath))
                 {
                     try
@@ -708,12 +708,12 @@ namespace WindowsDynamicRegistryTweaker
         {
             long tempSize = 0;
             string path = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-            string path1 = path.Split("\\".ToCharArray())[0] + "\\" + path.Split("\\".ToCharArray())[1];
-            String[] allFolders = Directory.GetDirectories(path1, "*", SearchOption.TopDirectoryOnly);
-            string[] whatUser = path.Split("\\".ToCharArray());
+            string profilesRoot = path.Split("\\".ToCharArray())[0] + "\\" + path.Split("\\".ToCharArray())[1];
+            String[] allFolders = Directory.GetDirectories(profilesRoot, "*", SearchOption.TopDirectoryOnly);
+            string[] pathParts = path.Split("\\".ToCharArray());
             foreach (string folder in allFolders)
             {
-                string cookiesPath = folder + "\\" + whatUser[whatUser.Length - 2] + "\\" + whatUser[whatUser.Length - 1] + "\\Macromedia\\Flash Player";
+                string cookiesPath = folder + "\\" + pathParts[pathParts.Length - 2] + "\\" + pathParts[pathParts.Length - 1] + "\\Macromedia\\Flash Player";
                 if (Directory.Exists(cookiesPath))
                 {
                     try
